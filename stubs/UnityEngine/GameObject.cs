@@ -88,6 +88,7 @@ namespace UnityEngine
         {
             if (typeof(T) == typeof(RectTransform)) return (T)(Component)ownTransform.ToRect();
             T component = (T)Activator.CreateInstance(typeof(T), true);
+            if (component is MonoBehaviour) InitSerialized(component, 0);
             Attach(component);
             World.Refresh(this, false);
             return component;

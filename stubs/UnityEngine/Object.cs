@@ -50,6 +50,22 @@ namespace UnityEngine
             root.gameObject.SetScene(Scene.dontDestroyHandle);
         }
 
+        /// <summary>The components of type T on active objects.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (GameObject go in World.objects.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (go is T self) found.Add(self);
+                foreach (Component component in go.components)
+                {
+                    if (component is T match && !component.destroyed) found.Add(match);
+                }
+            }
+            return found.ToArray();
+        }
+
         public static T Instantiate<T>(T original) where T : Object
         {
             Transform source = ObjectOf(original).transform;
@@ -151,6 +167,32 @@ namespace UnityEngine
                     if (!Serialized(field, engine)) continue;
                     object value = field.GetValue(from);
                     if (TryCopy(value, field.FieldType, map, out object copied)) field.SetValue(to, copied);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A script made in a scene never holds null where the serializer writes a value: strings,
+        /// arrays, lists and [Serializable] objects start empty.
+        /// </summary>
+        internal static void InitSerialized(object target, int depth)
+        {
+            if (depth > 7) return;
+            for (Type type = target.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(field, false) || field.GetValue(target) != null) continue;
+                    Type t = field.FieldType;
+                    if (t == typeof(string)) field.SetValue(target, "");
+                    else if (t.IsArray) field.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) field.SetValue(target, Activator.CreateInstance(t));
+                    else if (!typeof(Object).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0 && t.IsClass && t.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object value = Activator.CreateInstance(t);
+                        InitSerialized(value, depth + 1);
+                        field.SetValue(target, value);
+                    }
                 }
             }
         }

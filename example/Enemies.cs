@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>The enemy prefabs and the path blocks that hold them.</summary>
+    public static class Enemies
+    {
+        public static List<Blocks> PathBlocks() => new List<Blocks>();
+
+        /// <summary>A drop pod that lands and releases spawnEnemy.</summary>
+        public static GameObject Capsule1(GameObject spawnEnemy, bool flyingEnemy = false) => null;
+    }
+}

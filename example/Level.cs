@@ -1,0 +1,10 @@
+namespace Example
+{
+    /// <summary>The scene "LevelGenerated".</summary>
+    public static class Level
+    {
+        public static void Build()
+        {
+        }
+    }
+}
