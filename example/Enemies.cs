@@ -6,7 +6,7 @@ namespace Example
     /// <summary>The enemy prefabs and the path blocks that hold them.</summary>
     public static class Enemies
     {
-        public static List<Blocks> PathBlocks() => new List<Blocks>();
+        public static List<Blocks> PathBlocks() => new List<Blocks> { Make.Block(Make.FlatBlock("path1", 40), 40, 0), Make.Block(Make.FlatBlock("path2", 40), 40, 0) };
 
         /// <summary>A drop pod that lands and releases spawnEnemy.</summary>
         public static GameObject Capsule1(GameObject spawnEnemy, bool flyingEnemy = false) => null;

@@ -109,6 +109,17 @@ namespace Example
             return new Blocks { block = block, width = width, endHeight = endHeight, difficultyMin = difficultyMin, difficultyMax = difficultyMax };
         }
 
+        /// <summary>
+        /// A block prefab: its origin is the left end of its ground's top edge, it spans x from 0 to
+        /// width, and the next block starts at (width, endHeight).
+        /// </summary>
+        public static GameObject FlatBlock(string name, float width)
+        {
+            GameObject block = Assets.Prefab(name);
+            Ground(block.transform, 0, 0, width);
+            return block;
+        }
+
         /// <summary>Places a copy of a prefab inside another prefab (or scene object) at a local position.</summary>
         public static GameObject Place(GameObject prefab, Transform parent, float x, float y)
         {
