@@ -111,6 +111,10 @@ public class AudioManager : MonoBehaviour
     }
     private void Start()
     {
+        // Saved scores and loadout are loaded once at the start of the program, after every
+        // manager has woken, so the first save of a session does not write over them.
+        myGameManager.LoadScores();
+        myGameManager.LoadLoadout();
         musicIndex = UnityEngine.Random.Range(0, music.Length);
         playMusic();
         setMusicVolume();

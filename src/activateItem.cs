@@ -30,12 +30,14 @@ public class activateItem : MonoBehaviour
         {
             switch (myGameManager.selectedActiveItem)
             {
-                case 3:
+                case 2:
                     stats.instance.setStat("fireRate", -0.2f);
+                    stats.instance.setStat("shotAmount", -0.2f);
                     stats.instance.setStat("reloadSpeed", -0.5f);
                     stats.instance.setStat("crit", -0.25f);
+                    stats.instance.setStat("gloating", -0.01f);
                     break;
-                case 4:
+                default:
                     stats.instance.setStat("movementSpeed", -1 * value);
                     break;
             }

@@ -108,12 +108,15 @@ public class buttons : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
         {
             return;
         }
-        // The run score is added to the total before saving, and the current run's materials are
-        // cleared before the loadout snapshot is written.
-        myGameManager.totalScore += myGameManager.score;
+        // The run score is added to the total before saving, unless the game-over or win screen
+        // has added it already, and the current run's materials are cleared before the loadout
+        // snapshot is written.
+        if (!myGameManager.isGameOver && !myGameManager.isGameWon) myGameManager.totalScore += myGameManager.score;
         MatsManager.instance.clearCurrentMats();
         myGameManager.SaveScores();
         myGameManager.SaveLoadout();
+        // The pause, game-over and win screens leave time stopped; the menu runs at normal speed.
+        Time.timeScale = 1;
         SceneManager.LoadScene("MainMenu");
     }
 
