@@ -27,7 +27,12 @@ namespace UnityEngine.SceneManagement
         /// <summary>Host side: the code that builds a scene's objects, in place of the scene file.</summary>
         public static void Register(string name, Action build) => builders[name] = build;
 
-        public static void LoadScene(string sceneName) => pendingLoad = sceneName;
+        /// <summary>Takes effect at the end of the frame; a load started with LoadSceneAsync gives way to it.</summary>
+        public static void LoadScene(string sceneName)
+        {
+            pendingLoad = sceneName;
+            pending.Clear();
+        }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
