@@ -275,15 +275,14 @@ public class paladin1 : MonoBehaviour
             direction *= -1;
         }
 
-        // This branch runs for 2 s, then sets directionCount to 2, which no branch handles, so
-        // only a ground or front check ends the action.
+        // The charge runs for 2 s (or until a ground or front check), then the boss stops for 1 s.
         if (directionCount == 0)
         {
             move.x = direction * Mathf.Lerp(0, speed, timer / lerpTimerMax);
 
             if (timer > 2f)
             {
-                directionCount = 2;
+                directionCount = 1;
                 timer = 0;
             }
         }
