@@ -142,40 +142,14 @@ public class gameManager : ScriptableObject
     }
 
     /// <summary>
-    /// A saved selection is applied only if that slot exists and is already selectable at this
-    /// point; unlocks restored further down do not count for it. An index past the array end throws
-    /// rather than being skipped.
+    /// A saved selection is applied only if that slot exists and is selectable once the saved
+    /// unlocks are restored. An index past the array end throws rather than being skipped.
     /// </summary>
     public void LoadLoadout()
     {
         LoadoutData data = SaveSystem.LoadLoadout();
         if (data != null)
         {
-            if (weaponManager.instance.weapons[data.selectedWeapon] != null && weaponManager.instance.weapons[data.selectedWeapon].selectable == true)
-            {
-                selectedWeapon = data.selectedWeapon;
-            }
-            if (activeItemsManager.instance.activeItems[data.selectedActiveItem] != null && activeItemsManager.instance.activeItems[data.selectedActiveItem].selectable == true)
-            {
-                selectedActiveItem = data.selectedActiveItem;
-            }
-            if (startStatsManager.instance.startClass[data.selectedClass] != null && startStatsManager.instance.startClass[data.selectedClass].selectable == true)
-            {
-                selectedClass = data.selectedClass;
-            }
-            if (startStatsManager.instance.gloves[data.selectedGloves] != null && startStatsManager.instance.gloves[data.selectedGloves].selectable == true)
-            {
-                selectedGloves = data.selectedGloves;
-            }
-            if (startStatsManager.instance.boots[data.selectedBoots] != null && startStatsManager.instance.boots[data.selectedBoots].selectable == true)
-            {
-                selectedBoots = data.selectedBoots;
-            }
-            if (startStatsManager.instance.equipment[data.selectedEquipment] != null && startStatsManager.instance.equipment[data.selectedEquipment].selectable == true)
-            {
-                selectedEquipment = data.selectedEquipment;
-            }
-
             // Unlocks are matched by asset name, so renaming an asset drops its saved unlock;
             // unknown names are ignored.
             if (data.weaponNames.Length > 0)
@@ -243,6 +217,31 @@ public class gameManager : ScriptableObject
                         findEquipment.selectable = true;
                     }
                 }
+            }
+
+            if (weaponManager.instance.weapons[data.selectedWeapon] != null && weaponManager.instance.weapons[data.selectedWeapon].selectable == true)
+            {
+                selectedWeapon = data.selectedWeapon;
+            }
+            if (activeItemsManager.instance.activeItems[data.selectedActiveItem] != null && activeItemsManager.instance.activeItems[data.selectedActiveItem].selectable == true)
+            {
+                selectedActiveItem = data.selectedActiveItem;
+            }
+            if (startStatsManager.instance.startClass[data.selectedClass] != null && startStatsManager.instance.startClass[data.selectedClass].selectable == true)
+            {
+                selectedClass = data.selectedClass;
+            }
+            if (startStatsManager.instance.gloves[data.selectedGloves] != null && startStatsManager.instance.gloves[data.selectedGloves].selectable == true)
+            {
+                selectedGloves = data.selectedGloves;
+            }
+            if (startStatsManager.instance.boots[data.selectedBoots] != null && startStatsManager.instance.boots[data.selectedBoots].selectable == true)
+            {
+                selectedBoots = data.selectedBoots;
+            }
+            if (startStatsManager.instance.equipment[data.selectedEquipment] != null && startStatsManager.instance.equipment[data.selectedEquipment].selectable == true)
+            {
+                selectedEquipment = data.selectedEquipment;
             }
             // Codes and amounts are paired by index; the amounts array must be at least as long as
             // the codes array. With either empty, the current materials are kept.
