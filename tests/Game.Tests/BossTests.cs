@@ -1,0 +1,248 @@
+using System;
+using System.IO;
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace GameTests
+{
+    /// <summary>Job 15: the bosses in their arenas (Bosses.*Block), each fought in a scene of its own.</summary>
+    public class BossTests : GameTest
+    {
+        static float HP => player.GetComponent<playerHP>().getHP();
+        static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
+        static enemyHP Health(string name) => Host.Named(name).GetComponent<enemyHP>();
+
+        static bool Open(string name)
+        {
+            gate door = Host.Named(name).GetComponent<gate>();
+            return door.animator.GetBool("open") && !door.thisCollider.enabled;
+        }
+
+        /// <summary>
+        /// Starts the program, loads a scene with the boss block at the origin and the player (200
+        /// HP, so that fights last) on ground before it, then walks in to x (or until the controls
+        /// lock), past the trigger that closes the entry gate.
+        /// </summary>
+        static void Enter(Func<GameObject> block, float x = 6)
+        {
+            Host.Boot();
+            stats.instance.setStat("maxHP", 150);
+            gm.playerHP = 200;
+            SceneManager.Register("BossTest", () =>
+            {
+                Make.Ground(null, -10, 0, 10);
+                Player.Create(-3, 0);
+                Make.Place(block(), null, 0, 0);
+            });
+            SceneManager.LoadScene("BossTest");
+            Host.Frames(2);
+            Assert.Empty(gm.tooltips);
+            Input.SetAxis("Horizontal", 1);
+            for (int i = 0; i < 120 && player.transform.position.x < x && !gm.lockPlayerControls; i++) Host.Frames(1);
+            Input.SetAxis("Horizontal", 0);
+        }
+
+        /// <summary>
+        /// Plays that long in frames of 0.05 s, or until the player is hit if untilHit; true if
+        /// the player was hit or an enemy shot, rocket or laser was out meanwhile.
+        /// </summary>
+        static bool Fight(float seconds, bool untilHit = false)
+        {
+            bool attacked = false;
+            float hp = HP;
+            for (float t = 0; t < seconds && !(untilHit && HP < hp); t += 0.05f)
+            {
+                Host.Frames(1, 0.05f);
+                attacked |= HP < hp || All<bullet>().Any(b => b.shooterTag == "Enemy") || All<rocket>().Any(r => r.shooterTag == "Enemy") || All<laser>().Any(l => l.bStartShooting);
+            }
+            return attacked;
+        }
+
+        /// <summary>
+        /// The bosses whose gates wait for them: in the arena the entry gate closes behind the
+        /// player, the boss shows its tooltip and attacks (the player is hit, or its shots, rockets
+        /// or lasers are out); destroyed, it is gone with its parts, its core drops and both gates open.
+        /// </summary>
+        [Theory]
+        [InlineData("hivemind1", "Boss Hive Mind")]
+        [InlineData("paladin1", "Boss Paladin")]
+        [InlineData("queen1", "Boss Queen")]
+        [InlineData("railblazer1", "Boss Railblazer")]
+        [InlineData("shover1", "Boss Shover")]
+        [InlineData("star1", "Boss Star")]
+        public void BossAttacksAndItsDeathOpensTheGates(string boss, string tooltip)
+        {
+            Enter(() => (GameObject)typeof(Bosses).GetProperty(char.ToUpper(boss[0]) + boss.Substring(1) + "Block").GetValue(null));
+            Assert.False(Open("gate1"));
+            Assert.False(Open("gate2"));
+            Assert.True(Fight(6, true));
+            Assert.Equal(new[] { tooltip }, gm.tooltips);
+
+            Health(boss).damageEnemy(Health(boss).health);
+            Fight(1);
+            Assert.Null(Host.Named(boss));
+            Assert.Null(Host.Named("tower1"));
+            Assert.True(All<collectible>().Any(c => c.type == "core") || MatsManager.instance.currentMats.Any(m => m.code == "core"));
+            Assert.True(Open("gate1"));
+            Assert.True(Open("gate2"));
+        }
+
+        /// <summary>
+        /// acu1: each of its three towers unlocks its attack once hit (laser sweep, rocket rain,
+        /// spheres); with all towers down it calls the battleship 5 s later, which brings its two
+        /// gun towers; the battleship destroyed, both gates open.
+        /// </summary>
+        [Fact]
+        public void Acu1TowersUnlockItsAttacksThenTheBattleshipsDeathOpensTheGates()
+        {
+            Enter(() => Bosses.Acu1Block, 18);
+            acuTower1[] towers = All<acuTower1>();
+            Assert.Equal(3, towers.Length);
+            Assert.False(Fight(1));
+            Assert.Equal(new[] { "Boss Area Control Uplink" }, gm.tooltips);
+
+            foreach (acuTower1 tower in towers) tower.GetComponent<enemyHP>().damageEnemy(1);
+            Fight(0.5f);
+            Assert.True(Host.Named("laserTarget1").GetComponentInChildren<laser>().bStartShooting);
+            Assert.NotEmpty(All<rocket>());
+            Assert.Single(All<acuSphere1>());
+
+            foreach (acuTower1 tower in towers) tower.GetComponent<enemyHP>().damageEnemy(300);
+            Fight(4.5f);
+            Assert.Empty(All<battleship1>());
+            Fight(1);
+            battleship1 ship = Assert.Single(All<battleship1>());
+            Assert.Equal(new[] { "Boss Area Control Uplink", "Requesting Support", "Boss Battleship" }, gm.tooltips);
+            Fight(2);
+            Assert.Equal(2, All<battleshiptower1>().Count(t => t.active));
+            Assert.False(Open("gate2"));
+
+            ship.GetComponent<enemyHP>().damageEnemy(1000);
+            Fight(1);
+            Assert.True(Open("gate1"));
+            Assert.True(Open("gate2"));
+        }
+
+        /// <summary>
+        /// stars1: a star2 appears over each placeholder 7.5 s apart, fades in, then attacks; only
+        /// the last keeps its core; the gates open once all three are destroyed, not before.
+        /// </summary>
+        [Fact]
+        public void Stars1SpawnsThreeStarsAndOpensTheGatesWhenAllAreGone()
+        {
+            Enter(() => Bosses.Stars1Block);
+            Fight(7);
+            Assert.Empty(All<star2>());
+            Assert.Equal(new[] { "Boss Stars" }, gm.tooltips);
+            for (int i = 0; i < 3; i++)
+            {
+                Fight(1);
+                star2 star = Assert.Single(All<star2>());
+                Assert.True(star.active);
+                Assert.True(Fight(1));
+                Assert.Equal(i == 2, star.GetComponent<dropLoot>().core != null);
+                Assert.False(Open("gate2"));
+                star.GetComponent<enemyHP>().damageEnemy(1000);
+                Fight(6);
+            }
+            Assert.True(Open("gate1"));
+            Assert.True(Open("gate2"));
+        }
+
+        /// <summary>hivemind1 destroys towers[2], then [1], then [0] as its health falls below 1000, 500 and 50; one hit may take two.</summary>
+        [Fact]
+        public void HivemindTowersFallAsItsHealthCrossesTheThresholds()
+        {
+            Enter(() => Bosses.Hivemind1Block);
+            enemyHP mind = Health("hivemind1");
+            mind.damageEnemy(499);
+            Fight(0.5f);
+            Assert.True(Host.Named("tower1") && Host.Named("tower2") && Host.Named("tower3"));
+            mind.damageEnemy(2);
+            Fight(0.5f);
+            Assert.True(Host.Named("tower1") && Host.Named("tower2") && !Host.Named("tower3"));
+            mind.damageEnemy(990);
+            Fight(0.5f);
+            Assert.True(!Host.Named("tower1") && !Host.Named("tower2") && Host.Named("hivemind1"));
+        }
+
+        /// <summary>
+        /// shover1activate shows the shover as the player enters and locks the controls while it
+        /// drops in; its landing releases them, then it chases, pushes and fires rocket volleys.
+        /// </summary>
+        [Fact]
+        public void ShoverLocksTheControlsUntilItLandsThenFiresVolleys()
+        {
+            Enter(() => Bosses.Shover1Block);
+            Assert.True(gm.lockPlayerControls);
+            GameObject shover = Host.Named("shover1");
+            Assert.True(shover.transform.position.y > 5);
+            Fight(1);
+            Assert.False(gm.lockPlayerControls);
+            Assert.True(shover.transform.position.y < 2.5f);
+            Input.SetAxis("Horizontal", 1);
+            Assert.True(Fight(4, true) && !All<rocket>().Any());
+            Input.SetAxis("Horizontal", 0);
+            Assert.True(Fight(5) && All<rocket>().Length > 1);
+        }
+
+        /// <summary>
+        /// paladin1 below a third of its health turns to phase 2 at its next action: the gun is put
+        /// away and its second sprite shows; its heal (5 every 0.5 s) brings it back to a third, no
+        /// further.
+        /// </summary>
+        [Fact]
+        public void PaladinTurnsToPhaseTwoAtAThirdOfItsHealthAndHealsBackToIt()
+        {
+            Enter(() => Bosses.Paladin1Block);
+            enemyHP paladin = Health("paladin1");
+            paladin.damageEnemy(650);
+            for (int i = 0; i < 60 && paladin.curHealth < 300; i++) Fight(0.5f);
+            Assert.False(paladin.GetComponent<paladin1>().gun.activeSelf);
+            Assert.Equal("paladin2", paladin.GetComponent<SpriteRenderer>().sprite.name);
+            Fight(2);
+            Assert.Equal(300, paladin.curHealth);
+        }
+
+        /// <summary>
+        /// queen1 drops queen1Child, which shoots down both sides and explodes when the player
+        /// touches it (put on it, as a jump would), 20 damage in its blast.
+        /// </summary>
+        [Fact]
+        public void QueenDropsChildrenThatShootAndExplodeAtThePlayer()
+        {
+            Enter(() => Bosses.Queen1Block);
+            for (int i = 0; i < 200 && All<queen1Child>().Length == 0; i++) Fight(0.05f);
+            queen1Child child = All<queen1Child>().Single();
+            bool shot = false;
+            for (int i = 0; i < 70; i++)
+            {
+                Fight(0.05f);
+                shot |= All<bullet>().Count(b => Vector3.Distance(b.transform.position, child.transform.position) < 1.5f) == 2;
+            }
+            Assert.True(shot);
+            float hp = HP;
+            player.transform.position = child.transform.position;
+            Host.Frames(2, 0.05f);
+            Assert.False(child);
+            Assert.True(HP <= hp - 20);
+        }
+
+        /// <summary>star1 drops a capsule from 50 above every 10 s; landed, it lets out its enemy.</summary>
+        [Fact]
+        public void Star1DropsCapsulesThatLetOutEnemies()
+        {
+            Enter(() => Bosses.Star1Block);
+            Fight(9.5f);
+            Assert.Empty(All<capsule1>());
+            Fight(1);
+            Assert.NotEmpty(All<capsule1>());
+            Fight(4);
+            Assert.Empty(All<capsule1>());
+            Assert.NotEmpty(All<inspector1>());
+        }
+    }
+}
