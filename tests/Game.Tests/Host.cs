@@ -1,6 +1,9 @@
+using System;
 using System.IO;
 using Example;
 using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
 
 namespace GameTests
 {
@@ -11,8 +14,19 @@ namespace GameTests
 
         public static void Boot(int seed = 1)
         {
+            Close();
             Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
             Game.Boot(seed);
+        }
+
+        /// <summary>What an earlier test left closes, so its saves on disable stay in its own folder.</summary>
+        public static void Close()
+        {
+            foreach (Transform t in Object.FindObjectsOfType<Transform>())
+            {
+                if (t.parent == null) Object.Destroy(t.gameObject);
+            }
+            EngineLoop.Frame();
         }
 
         public static void Frames(int count, float seconds = 1 / 60f)
@@ -39,6 +53,32 @@ namespace GameTests
             EngineLoop.Frame();
             Input.SetButton(button, false);
             EngineLoop.Frame();
+        }
+    }
+
+    /// <summary>
+    /// A test of the program: what an earlier test left is closed first; then no script may throw
+    /// (the stand-in prints a script's exception to stderr, as Unity logs it).
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        readonly StringWriter errors = new StringWriter();
+        readonly TextWriter stderr = Console.Error;
+
+        protected static gameManager gm => Host.gm;
+
+        protected static GameObject player => GameObject.FindWithTag("Player");
+
+        protected GameTest()
+        {
+            Host.Close();
+            Console.SetError(errors);
+        }
+
+        public void Dispose()
+        {
+            Console.SetError(stderr);
+            Assert.True(errors.ToString() == "", errors.ToString());
         }
     }
 }
