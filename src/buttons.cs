@@ -115,7 +115,9 @@ public class buttons : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
         MatsManager.instance.clearCurrentMats();
         myGameManager.SaveScores();
         myGameManager.SaveLoadout();
-        // The pause, game-over and win screens leave time stopped; the menu runs at normal speed.
+        // The pause, game-over and win screens leave time stopped; the menu runs at normal speed,
+        // as after buttonResume (ingameMenu sets the time scale from isPaused until the load).
+        myGameManager.isPaused = false;
         Time.timeScale = 1;
         SceneManager.LoadScene("MainMenu");
     }
