@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -17,6 +20,34 @@ namespace GameTests
             Close();
             Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
             Game.Boot(seed);
+        }
+
+        /// <summary>
+        /// Starts the program and presses Play. LevelGenerated is built by Level.Build with its path,
+        /// boss and event blocks made flat and empty (no enemy can get in the way), and with the
+        /// objects that add makes.
+        /// </summary>
+        public static void Play(Action add = null)
+        {
+            Boot();
+            Frames(1);
+            SceneManager.Register("LevelGenerated", () =>
+            {
+                Level.Build();
+                LevelManager level = Object.FindObjectsOfType<LevelManager>()[0];
+                level.pathBlocks = Assets.Cached("test.quiet", () => new List<Blocks>
+                {
+                    Make.Block(Make.FlatBlock("quiet1", 40), 40, 0), Make.Block(Make.FlatBlock("quiet2", 40), 40, 0),
+                });
+                level.bossBlocks = level.eventBlocks = Assets.Cached("test.quietEvent", () => new List<Blocks>
+                {
+                    Make.Block(Make.FlatBlock("quietEvent", 40), 40, 0),
+                });
+                add?.Invoke();
+            });
+            Host.Named("Play").GetComponent<Button>().onClick.Invoke();
+            for (int i = 0; i < 20 && !GameObject.FindWithTag("Player"); i++) Frames(1);
+            Seconds(0.55f);
         }
 
         /// <summary>What an earlier test left closes, so its saves on disable stay in its own folder.</summary>

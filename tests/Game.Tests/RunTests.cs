@@ -22,33 +22,7 @@ namespace GameTests
         static float X => player.transform.position.x;
         static float HP => player.GetComponent<playerHP>().getHP();
 
-        /// <summary>
-        /// Starts the program and presses Play. LevelGenerated is built by Level.Build with its path,
-        /// boss and event blocks made flat and empty (no enemy can get in the way), and with the
-        /// objects that add makes.
-        /// </summary>
-        static void Play(Action add = null)
-        {
-            Host.Boot();
-            Host.Frames(1);
-            SceneManager.Register("LevelGenerated", () =>
-            {
-                Level.Build();
-                LevelManager level = UnityEngine.Object.FindObjectsOfType<LevelManager>()[0];
-                level.pathBlocks = Assets.Cached("test.quiet", () => new List<Blocks>
-                {
-                    Make.Block(Make.FlatBlock("quiet1", 40), 40, 0), Make.Block(Make.FlatBlock("quiet2", 40), 40, 0),
-                });
-                level.bossBlocks = level.eventBlocks = Assets.Cached("test.quietEvent", () => new List<Blocks>
-                {
-                    Make.Block(Make.FlatBlock("quietEvent", 40), 40, 0),
-                });
-                add?.Invoke();
-            });
-            Host.Named("Play").GetComponent<Button>().onClick.Invoke();
-            for (int i = 0; i < 20 && !player; i++) Host.Frames(1);
-            Host.Seconds(0.55f);
-        }
+        static void Play(Action add = null) => Host.Play(add);
 
         /// <summary>Walks the player to x (as the Horizontal input does), or until paused or stop, and stops there.</summary>
         static void Walk(float x, Func<bool> stop = null)
