@@ -197,12 +197,20 @@ namespace Example
             return door;
         }
 
-        /// <summary>A conveyor between two factories 10 away on each side, 6 up; it stops once one is destroyed.</summary>
+        /// <summary>
+        /// A conveyor between two factories 10 away on each side, 6 up; it stops once one is
+        /// destroyed. Its machine noise loops at the sound setting (setVolumeOnExternNoise).
+        /// </summary>
         public static factoryConveyor Factory(Transform parent, float x)
         {
             GameObject go = Make.Go("factoryConveyor", parent, x, 0.25f);
             Make.Sprite(go);
             go.AddComponent<Animator>();
+            AudioSource noise = go.AddComponent<AudioSource>();
+            noise.clip = Make.Clip("factoryNoise", 5);
+            noise.loop = true;
+            noise.Play();
+            go.AddComponent<setVolumeOnExternNoise>().myGameManager = Assets.gm;
             factoryConveyor conveyor = go.AddComponent<factoryConveyor>();
             conveyor.factoryLeft = Factory("factoryLeft", go.transform, -10);
             conveyor.factoryRight = Factory("factoryRight", go.transform, 10);
