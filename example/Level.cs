@@ -1,4 +1,3 @@
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -11,11 +10,11 @@ namespace Example
     /// LoadingBar), "Player", "Main Camera", "PlayerHUD" (hpContainer, blood, currentAmmo,
     /// maxAmmo, activeItemBar), "HUD" (score, tooltip, statsToggle, statsOverview with
     /// statsLeft / statsRight), "ingameMenu" (pauseMenu with buttonResume, buttonSettings,
-    /// buttonExit; settingsPanel with musicSlider, soundSlider, fovSlider, uiColorDropdown,
-    /// screenDropdown, aimModeDropdown, jumpModeDropdown, buttonSettingsBack; gameOverPanel with
+    /// buttonExit; settingsPanel with MusicSlider, SoundSlider, FOVSlider, UIColorDropdown,
+    /// ScreenDropdown, AimModeDropdown, JumpModeDropdown, buttonSettingsBack; gameOverPanel with
     /// gameOverScore, gameOverCollectibles, buttonExitGameOver; gameWonPanel with gameWonScore,
     /// gameWonCollectibles, buttonExitGameWon), "cheats" (cheatConsole, cheatInput), "background",
-    /// "cursor", "controllerDetection", "lootPanel" (lootButton1..3), "LevelManager".
+    /// "Cursor", "controllerDetection", "lootPanel" (lootButton1..3), "LevelManager".
     /// </summary>
     public static class Level
     {
@@ -32,7 +31,7 @@ namespace Example
             Cheats();
             LootPanel();
             Make.Go("controllerDetection").AddComponent<detectControllerConnection>().myGameManager = gm;
-            Cursor();
+            Menus.Cursor(null);
 
             var level = Make.Go("LevelManager").AddComponent<LevelManager>();
             level.myGameManager = gm;
@@ -77,8 +76,8 @@ namespace Example
             var scroll = layer.AddComponent<scrollBGIMG>();
             scroll.myGameManager = gm;
             scroll.player = player;
-            Serialized(scroll, "x", speed);
-            Serialized(scroll, "floating", floating);
+            Menus.SetField(scroll, "x", speed);
+            Menus.SetField(scroll, "floating", floating);
             return layer;
         }
 
@@ -109,25 +108,18 @@ namespace Example
 
             menu.menuObject = Panel("pauseMenu", root);
             menu.settingsObject = Panel("settingsPanel", root);
-            GameObject resume = Button("buttonResume", menu.menuObject, "Resume", b => b.buttonResume);
-            resume.GetComponent<buttons>().hideObject = menu.menuObject;
-            GameObject settings = Button("buttonSettings", menu.menuObject, "Settings", b => b.toggleActive);
-            settings.GetComponent<buttons>().hideObject = menu.menuObject;
-            settings.GetComponent<buttons>().showObject = menu.settingsObject;
-            Button("buttonExit", menu.menuObject, "Exit", b => b.buttonExit);
-            Focus(menu.menuObject, resume);
+            buttons resume = Menus.Button("buttonResume", menu.menuObject.transform, menu.menuObject);
+            resume.GetComponent<Button>().onClick.AddListener(resume.buttonResume);
+            buttons settings = Menus.Button("buttonSettings", menu.menuObject.transform, menu.menuObject, menu.settingsObject);
+            settings.GetComponent<Button>().onClick.AddListener(settings.toggleActive);
+            buttons exit = Menus.Button("buttonExit", menu.menuObject.transform);
+            exit.GetComponent<Button>().onClick.AddListener(exit.buttonExit);
+            Menus.Focus(menu.menuObject, resume.gameObject);
 
-            Slider(menu.settingsObject, "musicSlider", "Music", s => s.sliderMusic);
-            Slider(menu.settingsObject, "soundSlider", "Sound", s => s.sliderSound);
-            Slider(menu.settingsObject, "fovSlider", "FOV", s => s.sliderFOV);
-            Dropdown(menu.settingsObject, "uiColorDropdown", "UIColor", d => d.setUIColor).player = player;
-            Dropdown(menu.settingsObject, "screenDropdown", "Screen", d => d.setScreen);
-            Dropdown(menu.settingsObject, "aimModeDropdown", "AimMode", d => d.setAimMode);
-            Dropdown(menu.settingsObject, "jumpModeDropdown", "JumpMode", d => d.setJumpMode);
-            GameObject back = Button("buttonSettingsBack", menu.settingsObject, "Back", b => b.toggleActive);
-            back.GetComponent<buttons>().hideObject = menu.settingsObject;
-            back.GetComponent<buttons>().showObject = menu.menuObject;
-            Focus(menu.settingsObject, back);
+            Menus.Settings(menu.settingsObject, player);
+            buttons back = Menus.Button("buttonSettingsBack", menu.settingsObject.transform, menu.settingsObject, menu.menuObject);
+            back.GetComponent<Button>().onClick.AddListener(back.toggleActive);
+            Menus.Focus(menu.settingsObject, back.gameObject);
 
             menu.collectiblesOverview = CollectiblesOverview;
             menu.gameOver = EndPanel("gameOver", root, out menu.gameOverCollectiblesContainer);
@@ -151,7 +143,9 @@ namespace Example
             score.gameObject.AddComponent<UIColor>().myGameManager = gm;
             collectibles = Make.Ui(name + "Collectibles", panel.transform);
             string suffix = char.ToUpperInvariant(name[0]) + name.Substring(1);
-            Focus(panel, Button("buttonExit" + suffix, panel, "Exit", b => b.buttonExit));
+            buttons exit = Menus.Button("buttonExit" + suffix, panel.transform);
+            exit.GetComponent<Button>().onClick.AddListener(exit.buttonExit);
+            Menus.Focus(panel, exit.gameObject);
             return panel;
         }
 
@@ -164,49 +158,6 @@ namespace Example
             Make.Text("amount", go.transform);
             return go;
         });
-
-        /// <summary>A menu button (buttons, child(0) its label) whose click calls the given handler.</summary>
-        static GameObject Button(string name, GameObject parent, string label, System.Func<buttons, UnityEngine.Events.UnityAction> handler)
-        {
-            GameObject go = Make.Image(name, parent.transform).gameObject;
-            Make.Text("label", go.transform, label);
-            var button = go.AddComponent<buttons>();
-            button.myGameManager = gm;
-            go.AddComponent<Button>().onClick.AddListener(handler(button));
-            return go;
-        }
-
-        /// <summary>Gives the panel's first button the focus whenever the panel shows.</summary>
-        static void Focus(GameObject panel, GameObject first)
-        {
-            var focus = panel.AddComponent<setSelectedGameObject>();
-            focus.myGameManager = gm;
-            focus.selectedObject = first;
-        }
-
-        static void Slider(GameObject parent, string name, string type, System.Func<slider, System.Action> handler)
-        {
-            GameObject go = Make.Ui(name, parent.transform);
-            var control = go.AddComponent<Slider>();
-            var setting = go.AddComponent<slider>();
-            setting.myGameManager = gm;
-            setting.type = type;
-            setting.textObject = Make.Text("value", go.transform).gameObject;
-            System.Action call = handler(setting);
-            control.onValueChanged.AddListener(_ => call());
-        }
-
-        static dropdown Dropdown(GameObject parent, string name, string type, System.Func<dropdown, System.Action> handler)
-        {
-            GameObject go = Make.Ui(name, parent.transform);
-            var control = go.AddComponent<TMP_Dropdown>();
-            var setting = go.AddComponent<dropdown>();
-            setting.myGameManager = gm;
-            setting.type = type;
-            System.Action call = handler(setting);
-            control.onValueChanged.AddListener(_ => call());
-            return setting;
-        }
 
         /// <summary>The cheats console: typing C H E A T S shows cheatConsole with its input field.</summary>
         static void Cheats()
@@ -239,29 +190,7 @@ namespace Example
                 card.AddComponent<Button>().onClick.AddListener(close.close);
                 loot.buttons[i] = card;
             }
-            Focus(panel, loot.buttons[0]);
-        }
-
-        /// <summary>The hardware cursor: static, or animated while reloading.</summary>
-        static void Cursor()
-        {
-            var pointer = Make.Go("cursor").AddComponent<cursor>();
-            pointer.myGameManager = gm;
-            pointer.cursorDefault = Make.BlankTexture("cursor");
-            pointer.cursorDefaultGreen = Make.BlankTexture("cursorGreen");
-            pointer.cursorLoading = new Texture2D[4];
-            pointer.cursorLoadingGreen = new Texture2D[4];
-            for (int i = 0; i < 4; i++)
-            {
-                pointer.cursorLoading[i] = Make.BlankTexture("cursorLoading" + i);
-                pointer.cursorLoadingGreen[i] = Make.BlankTexture("cursorLoadingGreen" + i);
-            }
-        }
-
-        /// <summary>Sets a private [SerializeField] as the scene file would.</summary>
-        static void Serialized(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+            Menus.Focus(panel, loot.buttons[0]);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -45,7 +44,7 @@ namespace Example
             Transform canvas = Make.Ui("Canvas").transform;
             Make.Go("ControllerDetection", canvas).AddComponent<detectControllerConnection>().myGameManager = gm;
             Make.Go("ScreenMode", canvas).AddComponent<screenMode>().myGameManager = gm;
-            Pointer(canvas);
+            Menus.Cursor(canvas);
             Make.Text("GameVersion", canvas).gameObject.AddComponent<gameVersion>().myGameManager = gm;
 
             GameObject main = Make.Ui("MainMenuPanel", canvas);
@@ -61,20 +60,20 @@ namespace Example
 
             // Panels are filled parents first: a back button that shows its parent panel runs its
             // Cancel check after the parent's own back button, so one press goes back one step.
-            buttons play = MenuButton("Play", main.transform, main, loading);
+            buttons play = Menus.Button("Play", main.transform, main, loading);
             play.GetComponent<Button>().onClick.AddListener(play.buttonPlay);
             play.GetComponent<Button>().onClick.AddListener(play.toggleActive);
-            buttons loadout = MenuButton("Loadout", main.transform, main, loadoutMenu);
+            buttons loadout = Menus.Button("Loadout", main.transform, main, loadoutMenu);
             loadout.GetComponent<Button>().onClick.AddListener(loadout.toggleActive);
             loadout.GetComponent<Button>().onClick.AddListener(loadout.loadOutMenuText);
             foreach ((string name, GameObject panel) in new[] { ("Unlock", unlockMenu), ("Depot", depot), ("Scores", scores), ("Settings", settings) })
             {
-                buttons open = MenuButton(name, main.transform, main, panel);
+                buttons open = Menus.Button(name, main.transform, main, panel);
                 open.GetComponent<Button>().onClick.AddListener(open.toggleActive);
             }
-            buttons quit = MenuButton("Quit", main.transform);
+            buttons quit = Menus.Button("Quit", main.transform);
             quit.GetComponent<Button>().onClick.AddListener(quit.buttonQuit);
-            Focus(main, play.gameObject);
+            Menus.Focus(main, play.gameObject);
 
             LoadoutMenu(loadoutMenu, main, overlay);
             LoadoutOverlay(overlay, loadoutMenu);
@@ -95,37 +94,6 @@ namespace Example
             return panel;
         }
 
-        /// <summary>A menu button (buttons) with its label as child 0; hide/show for toggleActive.</summary>
-        static buttons MenuButton(string name, Transform parent, GameObject hide = null, GameObject show = null, bool cancel = false)
-        {
-            GameObject go = Make.Ui(name, parent);
-            go.AddComponent<Image>();
-            go.AddComponent<Button>();
-            Make.Text("Label", go.transform, name);
-            buttons button = go.AddComponent<buttons>();
-            button.myGameManager = gm;
-            button.hideObject = hide;
-            button.showObject = show;
-            button.bCancelButton = cancel;
-            return button;
-        }
-
-        /// <summary>A back button: a click or Cancel hides panel and shows the previous one.</summary>
-        static buttons Back(string name, GameObject panel, GameObject previous)
-        {
-            buttons back = MenuButton(name, panel.transform, panel, previous, true);
-            back.GetComponent<Button>().onClick.AddListener(back.toggleActive);
-            return back;
-        }
-
-        /// <summary>setSelectedGameObject: focuses selected when the panel shows or a controller connects.</summary>
-        static void Focus(GameObject panel, GameObject selected = null)
-        {
-            setSelectedGameObject focus = panel.AddComponent<setSelectedGameObject>();
-            focus.myGameManager = gm;
-            focus.selectedObject = selected;
-        }
-
         /// <summary>A scrolled list (ScrollRect + ScrollRectAutoScroll); returns its content.</summary>
         static GameObject ScrollList(string name, Transform parent)
         {
@@ -134,22 +102,6 @@ namespace Example
             list.AddComponent<ScrollRect>().content = content.GetComponent<RectTransform>();
             list.AddComponent<ScrollRectAutoScroll>();
             return content;
-        }
-
-        /// <summary>The hardware cursor (cursor): blank default and loading textures, yellow and green sets.</summary>
-        static void Pointer(Transform canvas)
-        {
-            cursor pointer = Make.Go("Cursor", canvas).AddComponent<cursor>();
-            pointer.myGameManager = gm;
-            pointer.cursorDefault = Make.BlankTexture("cursorDefault");
-            pointer.cursorDefaultGreen = Make.BlankTexture("cursorDefaultGreen");
-            pointer.cursorLoading = new Texture2D[4];
-            pointer.cursorLoadingGreen = new Texture2D[4];
-            for (int i = 0; i < 4; i++)
-            {
-                pointer.cursorLoading[i] = Make.BlankTexture("cursorLoading" + i);
-                pointer.cursorLoadingGreen[i] = Make.BlankTexture("cursorLoadingGreen" + i);
-            }
         }
 
         /// <summary>Starts active (its first enable is skipped, Start hides it); shown again, it loads the level.</summary>
@@ -169,7 +121,7 @@ namespace Example
             menu.myGameManager = gm;
             GameObject Category(string name, string category)
             {
-                buttons open = MenuButton("Loadout" + name, panel.transform, panel, overlay);
+                buttons open = Menus.Button("Loadout" + name, panel.transform, panel, overlay);
                 open.GetComponent<Button>().onClick.AddListener(open.toggleActive);
                 open.GetComponent<Button>().onClick.AddListener(() => open.loadOutStatOverlay(category));
                 return open.gameObject;
@@ -180,8 +132,8 @@ namespace Example
             menu.glovesButton = Category("Gloves", "gloves");
             menu.bootsButton = Category("Boots", "boots");
             menu.equipmentButton = Category("Equipment", "equipment");
-            Back("LoadoutBack", panel, main);
-            Focus(panel, menu.weaponButton);
+            Menus.Back("LoadoutBack", panel, main);
+            Menus.Focus(panel, menu.weaponButton);
         }
 
         static void LoadoutOverlay(GameObject panel, GameObject loadoutMenu)
@@ -194,8 +146,8 @@ namespace Example
             // Each choice is saved at once: the depot reloads the saved loadout when it opens.
             overlay.listButton = ListButton("ListButton", item => item.selectThisItem, item => gm.SaveLoadout);
             overlay.detailText = Make.Text("OverlayDetail", panel.transform).gameObject;
-            Focus(panel);
-            buttons back = Back("OverlayBack", panel, loadoutMenu);
+            Menus.Focus(panel);
+            buttons back = Menus.Back("OverlayBack", panel, loadoutMenu);
             back.GetComponent<Button>().onClick.AddListener(back.loadOutMenuText);
         }
 
@@ -238,13 +190,13 @@ namespace Example
             GameObject first = null;
             foreach ((string name, string category) in new[] { ("Weapon", "weapon"), ("ActiveItem", "activeItem"), ("Class", "class"), ("Gloves", "gloves"), ("Boots", "boots"), ("Equipment", "equipment") })
             {
-                buttons open = MenuButton("Unlock" + name, panel.transform, panel, unlock);
+                buttons open = Menus.Button("Unlock" + name, panel.transform, panel, unlock);
                 open.GetComponent<Button>().onClick.AddListener(open.toggleActive);
                 open.GetComponent<Button>().onClick.AddListener(() => open.loadUnlockableItems(category));
                 first = first ?? open.gameObject;
             }
-            Back("UnlockMenuBack", panel, main);
-            Focus(panel, first);
+            Menus.Back("UnlockMenuBack", panel, main);
+            Menus.Focus(panel, first);
         }
 
         static unlockLoadout UnlockLoadout(GameObject panel, GameObject unlockMenu, GameObject detail)
@@ -257,11 +209,11 @@ namespace Example
             unlock.listButton = ListButton("UnlockListButton", item => item.selectThisUnlockLoadout);
             unlock.matsContent = Make.Ui("UnlockMats", panel.transform);
             unlock.matsButton = MatsButton;
-            unlock.unlockButton = MenuButton("UnlockItem", panel.transform).gameObject;
+            unlock.unlockButton = Menus.Button("UnlockItem", panel.transform).gameObject;
             unlock.unlockText = Make.Text("UnlockText", panel.transform, "Not enough materials").gameObject;
-            unlock.backButton = Back("UnlockBack", panel, unlockMenu).gameObject;
+            unlock.backButton = Menus.Back("UnlockBack", panel, unlockMenu).gameObject;
             unlock.collectibleDetail = detail;
-            Focus(panel);
+            Menus.Focus(panel);
             return unlock;
         }
 
@@ -273,8 +225,8 @@ namespace Example
             depot.listContent = ScrollList("DepotList", panel.transform);
             depot.spawnButton = MatsButton;
             depot.collectibleDetail = detail;
-            Back("DepotBack", panel, main);
-            Focus(panel);
+            Menus.Back("DepotBack", panel, main);
+            Menus.Focus(panel);
             return depot;
         }
 
@@ -293,11 +245,11 @@ namespace Example
             detail.pricesell = Make.Text("DetailPriceSell", panel.transform).gameObject;
             detail.funds = Make.Text("DetailFunds", panel.transform).gameObject;
             detail.error = Make.Text("DetailError", panel.transform).gameObject;
-            buttons buy = MenuButton("Buy", panel.transform);
+            buttons buy = Menus.Button("Buy", panel.transform);
             buy.GetComponent<Button>().onClick.AddListener(detail.buyCollectible);
-            MenuButton("Sell", panel.transform).GetComponent<Button>().onClick.AddListener(detail.sellCollectible);
-            Focus(panel, buy.gameObject);
-            return Back("DetailBack", panel, null).gameObject;
+            Menus.Button("Sell", panel.transform).GetComponent<Button>().onClick.AddListener(detail.sellCollectible);
+            Menus.Focus(panel, buy.gameObject);
+            return Menus.Back("DetailBack", panel, null).gameObject;
         }
 
         static void Scores(GameObject panel, GameObject main)
@@ -316,41 +268,15 @@ namespace Example
                 Make.Text("Name", row);
                 Make.Text("Score", row);
             }
-            Focus(panel, Back("ScoresBack", panel, main).gameObject);
+            Menus.Focus(panel, Menus.Back("ScoresBack", panel, main).gameObject);
         }
 
         /// <summary>The settings: three sliders and four dropdowns, each saving at once.</summary>
         static void Settings(GameObject panel, GameObject main)
         {
-            GameObject AddSlider(string type, System.Action<slider> changed)
-            {
-                GameObject go = Make.Ui(type + "Slider", panel.transform);
-                Slider control = go.AddComponent<Slider>();
-                slider setting = go.AddComponent<slider>();
-                setting.myGameManager = gm;
-                setting.type = type;
-                setting.textObject = Make.Text(type + "Value", go.transform).gameObject;
-                control.onValueChanged.AddListener(value => changed(setting));
-                return go;
-            }
-            void AddDropdown(string type, System.Action<dropdown> changed)
-            {
-                GameObject go = Make.Ui(type + "Dropdown", panel.transform);
-                TMP_Dropdown control = go.AddComponent<TMP_Dropdown>();
-                dropdown setting = go.AddComponent<dropdown>();
-                setting.myGameManager = gm;
-                setting.type = type;
-                control.onValueChanged.AddListener(value => changed(setting));
-            }
-            GameObject music = AddSlider("Music", s => s.sliderMusic());
-            AddSlider("Sound", s => s.sliderSound());
-            AddSlider("FOV", s => s.sliderFOV());
-            AddDropdown("UIColor", d => d.setUIColor());
-            AddDropdown("Screen", d => d.setScreen());
-            AddDropdown("AimMode", d => d.setAimMode());
-            AddDropdown("JumpMode", d => d.setJumpMode());
-            Back("SettingsBack", panel, main);
-            Focus(panel, music);
+            GameObject music = Menus.Settings(panel);
+            Menus.Back("SettingsBack", panel, main);
+            Menus.Focus(panel, music);
         }
 
         /// <summary>TextMesh Pro's dropdown demo: its serialized fields set as the inspector would.</summary>
@@ -361,18 +287,13 @@ namespace Example
             TMP_Dropdown plain = Make.Ui("SampleDropdown", panel.transform).AddComponent<TMP_Dropdown>();
             TMP_Dropdown placeholder = Make.Ui("SamplePlaceholderDropdown", panel.transform).AddComponent<TMP_Dropdown>();
             placeholder.value = -1;
-            SetField(sample, "text", Make.Text("SampleText", panel.transform));
-            SetField(sample, "dropdownWithoutPlaceholder", plain);
-            SetField(sample, "dropdownWithPlaceholder", placeholder);
+            Menus.SetField(sample, "text", Make.Text("SampleText", panel.transform));
+            Menus.SetField(sample, "dropdownWithoutPlaceholder", plain);
+            Menus.SetField(sample, "dropdownWithPlaceholder", placeholder);
             GameObject button = Make.Ui("SampleButton", panel.transform);
             button.AddComponent<Image>();
             Make.Text("Label", button.transform, "Submit");
             button.AddComponent<Button>().onClick.AddListener(sample.OnButtonClick);
-        }
-
-        static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
     }
 }

@@ -257,7 +257,7 @@ namespace GameTests
                 Assert.Equal(Rgb(theme), Rgb(Get<TextMeshProUGUI>("tooltip").color));
                 Assert.All(Themed(), i => Assert.Equal(theme, i.color));
                 Click("buttonSettings");
-                Get<TMP_Dropdown>("uiColorDropdown").value = 1;
+                Get<TMP_Dropdown>("UIColorDropdown").value = 1;
                 Click("buttonSettingsBack");
                 Host.Frames(2);
             }
@@ -315,7 +315,7 @@ namespace GameTests
             Assert.Equal(0, hover.time);
 
             Click("buttonSettings");
-            Get<Slider>("soundSlider").value = 0.2f;
+            Get<Slider>("SoundSlider").value = 0.2f;
             Host.Frames(1);
             Assert.Equal(0.2f, noise.volume);
         }
