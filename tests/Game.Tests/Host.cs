@@ -50,6 +50,20 @@ namespace GameTests
             Seconds(0.55f);
         }
 
+        /// <summary>Walks the player to x (as the Horizontal input does), or until paused or stop, and stops there.</summary>
+        public static void Walk(float x, Func<bool> stop = null)
+        {
+            Transform player = GameObject.FindWithTag("Player").transform;
+            float side = Math.Sign(x - player.position.x);
+            for (int i = 0; i < 600 && (x - player.position.x) * side > 0.1f && !gm.isPaused && stop?.Invoke() != true; i++)
+            {
+                Input.SetAxis("Horizontal", side);
+                Frames(1);
+            }
+            Input.SetAxis("Horizontal", 0);
+            if (stop == null && !gm.isPaused) Frames(10);
+        }
+
         /// <summary>What an earlier test left closes, so its saves on disable stay in its own folder.</summary>
         public static void Close()
         {

@@ -22,19 +22,6 @@ namespace GameTests
         static void Click(string name) => Get<Button>(name).onClick.Invoke();
         static AudioSource Sound(string name) => AudioManager.instance.sounds.First(s => s.name == name).source;
 
-        /// <summary>Walks the player to x, or until paused or stop, and stops there.</summary>
-        static void Walk(float x, Func<bool> stop = null)
-        {
-            float side = Math.Sign(x - X);
-            for (int i = 0; i < 600 && (x - X) * side > 0.1f && !gm.isPaused && stop?.Invoke() != true; i++)
-            {
-                Input.SetAxis("Horizontal", side);
-                Host.Frames(1);
-            }
-            Input.SetAxis("Horizontal", 0);
-            Host.Frames(10);
-        }
-
         /// <summary>Presses and releases each key in turn, a frame each.</summary>
         static void Type(string keys)
         {
@@ -113,8 +100,8 @@ namespace GameTests
             Host.Play(() => LevelObjects.Extraction(null, 20));
             TextMeshProUGUI tip = Get<TextMeshProUGUI>("tooltip");
             Assert.Equal(("Level 1", 1f), (tip.text, tip.alpha));
-            Walk(13);
-            Walk(8);
+            Host.Walk(13);
+            Host.Walk(8);
             Assert.Equal(new[] { "Level 1", "Extraction initialized" }, gm.tooltips);
             for (int i = 0; i < 400 && tip.text == "Level 1"; i++) Host.Frames(1);
             Assert.Equal(0, tip.alpha);
@@ -142,7 +129,7 @@ namespace GameTests
         public void PausingIsRefusedWhileLootingAndAfterGameOver()
         {
             Host.Play(() => { LevelObjects.LootCrate(null, 8); LevelObjects.LootTrap(null, 14).damage = 1000; });
-            Walk(8);
+            Host.Walk(8);
             Assert.True(gm.isLooting && gm.isPaused);
             Host.Press("Cancel");
             Assert.True(gm.isPaused);
@@ -151,7 +138,7 @@ namespace GameTests
             Click("lootButton1");
             Assert.False(gm.isPaused);
 
-            Walk(14);
+            Host.Walk(14);
             Assert.True(gm.isGameOver);
             Host.Press("Cancel");
             Assert.True(gm.isPaused);
@@ -174,7 +161,7 @@ namespace GameTests
         public void CheatsConsoleCommandsAct()
         {
             Host.Play(() => LevelObjects.LootTrap(null, 10));
-            Walk(11, () => HP < 60);
+            Host.Walk(11, () => HP < 60);
             Assert.True(HP < player.GetComponent<playerHP>().getMaxHP());
             Type("CHEATS");
             Assert.NotNull(Host.Named("cheatConsole"));
@@ -237,7 +224,7 @@ namespace GameTests
             Assert.Equal(new Color(0.13f, 0.15f, 0.18f, 1), Get<RawImage>("bg1").color);
             Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 1), Get<RawImage>("clouds2").color);
 
-            Walk(25);
+            Host.Walk(25);
             RawImage hills = Get<RawImage>("bg1"), clouds = Get<RawImage>("clouds1");
             (float h, float c, float x) = (hills.uvRect.position.x, clouds.uvRect.position.x, X);
             Host.Frames(60);

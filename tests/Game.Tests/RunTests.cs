@@ -24,19 +24,6 @@ namespace GameTests
 
         static void Play(Action add = null) => Host.Play(add);
 
-        /// <summary>Walks the player to x (as the Horizontal input does), or until paused or stop, and stops there.</summary>
-        static void Walk(float x, Func<bool> stop = null)
-        {
-            float side = Math.Sign(x - X);
-            for (int i = 0; i < 600 && (x - X) * side > 0.1f && !gm.isPaused && stop?.Invoke() != true; i++)
-            {
-                Input.SetAxis("Horizontal", side);
-                Host.Frames(1);
-            }
-            Input.SetAxis("Horizontal", 0);
-            if (stop == null && !gm.isPaused) Host.Frames(10);
-        }
-
         /// <summary>Aims at the object and holds Fire1 until it is gone (or 5 s passed).</summary>
         static void ShootAt(GameObject target)
         {
@@ -79,17 +66,17 @@ namespace GameTests
                 LevelObjects.LootTrap(null, 12);
                 LevelObjects.LootTrap(null, 24);
             });
-            Walk(9);
+            Host.Walk(9);
             Assert.Equal(HP, player.GetComponent<playerHP>().getMaxHP());
             Assert.Equal(1, Count<firstAid>());
-            Walk(11);
+            Host.Walk(11);
             Assert.Equal(1, Count<loottrap>());
             Assert.Equal(60 - 20 / stats.instance.getStat("armor"), HP, 0.5f);
             float hurt = HP;
             ShootAt(UnityEngine.Object.FindObjectsOfType<loottrap>()[0].gameObject);
             Assert.Equal(0, Count<loottrap>());
             Assert.True(HP >= hurt);
-            Walk(8);
+            Host.Walk(8);
             Assert.Equal(0, Count<firstAid>());
             Assert.Equal(Math.Min(60, hurt + 40), HP, 0.5f);
         }
@@ -110,19 +97,19 @@ namespace GameTests
             });
             gate door = UnityEngine.Object.FindObjectsOfType<gate>()[0];
             Assert.False(door.thisCollider.enabled);
-            Walk(15);
+            Host.Walk(15);
             Assert.True(door.thisCollider.enabled);
             Assert.False(door.animator.GetBool("open"));
             Assert.Equal(0, Count<gateTriggerClose>());
-            Walk(20);
+            Host.Walk(20);
             Assert.False(door.thisCollider.enabled);
             Assert.True(door.animator.GetBool("open"));
 
             Tilemap front = UnityEngine.Object.FindObjectsOfType<Tilemap>()[0];
-            Walk(26);
+            Host.Walk(26);
             Host.Seconds(0.3f);
             Assert.Equal(0, front.color.a);
-            Walk(33);
+            Host.Walk(33);
             Host.Seconds(0.3f);
             Assert.Equal(1, front.color.a);
 
@@ -147,7 +134,7 @@ namespace GameTests
                 LevelObjects.AmbushMines(null, 30);
             });
             Random.InitState(1);
-            Walk(12);
+            Host.Walk(12);
             Host.Seconds(4);
             Assert.Equal(0, Count<capsule1>());
             Host.Seconds(1);
@@ -155,14 +142,14 @@ namespace GameTests
             Assert.Equal(10, pod.transform.position.x);
             Assert.Equal(0, Count<ambushcapsule1>());
 
-            Walk(21);
+            Host.Walk(21);
             Random.InitState(0);
-            Walk(28);
+            Host.Walk(28);
             Host.Seconds(1);
             Assert.Equal(0, Count<mine1>());
-            Walk(21);
+            Host.Walk(21);
             Random.InitState(1);
-            Walk(28);
+            Host.Walk(28);
             Host.Seconds(1);
             Assert.Equal(new float[] { 34, 38, 42, 46, 50 }, UnityEngine.Object.FindObjectsOfType<mine1>().Select(m => m.transform.position.x).OrderBy(x => x));
             Assert.Equal(0, Count<ambushmines1>());
@@ -184,7 +171,7 @@ namespace GameTests
                 LevelObjects.LootTrap(null, 12);
                 LevelObjects.LootTrap(null, 20).damage = 1000;
             });
-            Walk(11, () => HP < 60);
+            Host.Walk(11, () => HP < 60);
             Assert.Equal(60 - 20 / stats.instance.getStat("armor"), HP);
             Assert.Equal(1, Host.Named("blood").GetComponent<CanvasGroup>().alpha);
             Host.Seconds(0.6f);
@@ -200,7 +187,7 @@ namespace GameTests
             Host.Frames(32);
             Assert.Equal(before + regen, HP, 0.01f);
 
-            Walk(19);
+            Host.Walk(19);
             Assert.Equal(0, HP);
             Assert.True(gm.isGameOver);
             Host.Frames(2);
@@ -255,8 +242,8 @@ namespace GameTests
             Host.Seconds(1);
             Assert.InRange(drop.transform.position.y, 0.8f, 1);
             Assert.Empty(MatsManager.instance.currentMats);
-            Walk(10);
-            Walk(4);
+            Host.Walk(10);
+            Host.Walk(4);
             Assert.False(drop);
             MatCollected carried = Assert.Single(MatsManager.instance.currentMats);
             Assert.Equal(code, carried.code);
@@ -268,7 +255,7 @@ namespace GameTests
         {
             Play(() => LevelObjects.LootCrate(null, 8));
             Random.InitState(seed);
-            Walk(8);
+            Host.Walk(8);
             return UnityEngine.Object.FindObjectsOfType<closeLootUI>();
         }
 
@@ -334,21 +321,21 @@ namespace GameTests
         {
             Play(() => { gm.graveDepth = 1; gm.graveScore = 300; });
             Assert.NotNull(Host.Named("graveCollectible"));
-            Walk(12);
+            Host.Walk(12);
             int score = gm.score;
-            Walk(16);
+            Host.Walk(16);
             Assert.InRange(gm.score - score, 290, 300);
             Assert.Equal(0, gm.graveDepth + gm.graveScore);
             Assert.Equal(0, Count<grave>());
             score = gm.score;
-            Walk(10);
-            Walk(16);
+            Host.Walk(10);
+            Host.Walk(16);
             Assert.InRange(gm.score - score, -20, 0);
 
             Play(() => { gm.graveDepth = 2; gm.graveScore = 300; });
             Assert.Null(Host.Named("graveCollectible"));
             score = gm.score;
-            Walk(16);
+            Host.Walk(16);
             Assert.InRange(gm.score - score, -20, 0);
             Assert.Equal(300, gm.graveScore);
         }
@@ -372,13 +359,13 @@ namespace GameTests
             });
             int blocks = Blocks;
             Assert.Equal(2, blocks);
-            Walk(13);
+            Host.Walk(13);
             Animator door = UnityEngine.Object.FindObjectsOfType<nextLevel>()[0].animator;
             Assert.True(door.GetBool("Open"));
             Host.Seconds(0.8f);
             float hp = HP;
             Assert.True(hp < 45);
-            Walk(16);
+            Host.Walk(16);
             Assert.Equal(2, gm.levelDepth);
             Assert.Equal(hp, gm.playerHP, 0.5f);
             Assert.NotNull(Host.Named("loadingScreen"));
@@ -388,9 +375,9 @@ namespace GameTests
             Assert.True(Blocks > blocks);
 
             gm.levelDepth = 4;
-            Walk(13);
+            Host.Walk(13);
             Host.Seconds(0.8f);
-            Walk(16);
+            Host.Walk(16);
             for (int i = 0; i < 10 && gm.isPaused; i++) Host.Frames(1);
             Assert.Equal(5, gm.levelDepth);
             Assert.Equal(0, Count<nextLevel>());
@@ -411,7 +398,7 @@ namespace GameTests
                 Put(LevelObjects.Drop("scrap"), 8, 1);
                 LevelObjects.Extraction(null, 20);
             });
-            Walk(20);
+            Host.Walk(20);
             int entry = gm.score;
             GameObject chinook = Host.Named("extractionPoint").GetComponent<extractionPoint>().chinookObject;
             Sound siren = AudioManager.instance.sounds.First(sound => sound.name == "sos1");
