@@ -130,7 +130,8 @@ namespace Example
                 Log("blocks built: " + string.Join(", ", built));
                 health.Clear();
                 depth = gm.levelDepth;
-                hp = gm.playerHP;
+                hp = 0;
+                nextStatus = time + 1;
             }
             inLevel = level;
             if (!inLevel) return;
@@ -160,8 +161,9 @@ namespace Example
                 pickups = carried;
             }
             GameObject player = GameObject.FindWithTag("Player");
-            float playerHp = player ? player.GetComponent<playerHP>().getHP() : hp;
-            if ((int)playerHp < (int)hp) Log($"HP: {hp:F0} -> {playerHp:F0}");
+            // HP shows as the bar does, in whole points; it is 0 until the player's Start has run.
+            float playerHp = player ? (float)Math.Ceiling(player.GetComponent<playerHP>().getHP()) : hp;
+            if (playerHp < hp) Log($"HP: {hp} -> {playerHp}");
             hp = playerHp;
             if (gm.levelDepth != depth)
             {
