@@ -10,7 +10,6 @@ namespace GameTests
     /// <summary>The run's bookkeeping across the start, loot swaps and the way back to the menu (issue 5).</summary>
     public class BookkeepingTests : GameTest
     {
-        static float Stat(string name) => stats.instance.getStat(name);
 
         static void Exit(string button)
         {

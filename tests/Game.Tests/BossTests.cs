@@ -11,7 +11,6 @@ namespace GameTests
     /// <summary>Job 15: the bosses in their arenas (Bosses.*Block), each fought in a scene of its own.</summary>
     public class BossTests : GameTest
     {
-        static float HP => player.GetComponent<playerHP>().getHP();
         static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
         static enemyHP Health(string name) => Host.Named(name).GetComponent<enemyHP>();
 

@@ -15,7 +15,6 @@ namespace GameTests
     /// </summary>
     public class EnemyTests : GameTest
     {
-        static float HP => player.GetComponent<playerHP>().getHP();
         static Vector3 At(string name) => Host.Named(name).transform.position;
 
         /// <summary>

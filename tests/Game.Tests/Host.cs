@@ -114,6 +114,18 @@ namespace GameTests
 
         protected static GameObject player => GameObject.FindWithTag("Player");
 
+        protected static float X => player.transform.position.x;
+
+        protected static float HP => player.GetComponent<playerHP>().getHP();
+
+        protected static float Stat(string name) => stats.instance.getStat(name);
+
+        protected static T Get<T>(string name) => Host.Named(name).GetComponent<T>();
+
+        protected static string Text(string name) => Get<TMPro.TextMeshProUGUI>(name).text;
+
+        protected static AudioSource Sound(string name) => System.Array.Find(AudioManager.instance.sounds, s => s.name == name).source;
+
         protected GameTest()
         {
             Host.Close();

@@ -15,12 +15,7 @@ namespace GameTests
     /// </summary>
     public class InRunTests : GameTest
     {
-        static float X => player.transform.position.x;
-        static float HP => player.GetComponent<playerHP>().getHP();
-        static T Get<T>(string name) => Host.Named(name).GetComponent<T>();
-        static string Text(string name) => Get<TextMeshProUGUI>(name).text;
         static void Click(string name) => Get<Button>(name).onClick.Invoke();
-        static AudioSource Sound(string name) => AudioManager.instance.sounds.First(s => s.name == name).source;
 
         /// <summary>Presses and releases each key in turn, a frame each.</summary>
         static void Type(string keys)

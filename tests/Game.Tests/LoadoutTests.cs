@@ -22,7 +22,6 @@ namespace GameTests
         }
 
 
-        static T Get<T>(string name) => Host.Named(name).GetComponent<T>();
 
         /// <summary>Clicks the button, then lets a frame pass (new rows start, old ones go).</summary>
         static void Click(string name) => Click(Host.Named(name));
@@ -33,7 +32,6 @@ namespace GameTests
             Host.Frames(1);
         }
 
-        static string Text(string name) => Get<TextMeshProUGUI>(name).text;
 
         /// <summary>A button's label or a row's first text.</summary>
         static string Label(GameObject row, int child = 0) => row.transform.GetChild(child).GetComponent<TextMeshProUGUI>().text;

@@ -36,15 +36,12 @@ namespace GameTests
         }
 
 
-        static T Get<T>(string name) => Host.Named(name).GetComponent<T>();
 
         static void Click(string name) => Get<Button>(name).onClick.Invoke();
 
-        static string Text(string name) => Get<TextMeshProUGUI>(name).text;
 
         static string Cell(string row, int column) => Host.Named(row).transform.GetChild(column).GetComponent<TextMeshProUGUI>().text;
 
-        static AudioSource Sound(string name) => AudioManager.instance.sounds.First(s => s.name == name).source;
 
         static AudioSource Music => AudioManager.instance.GetComponentsInChildren<AudioSource>().Last();
 

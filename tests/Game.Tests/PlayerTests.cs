@@ -16,9 +16,7 @@ namespace GameTests
 
         static Vector3 At => player.transform.position;
         static float TargetHP => Host.Named("target").GetComponent<enemyHP>().curHealth;
-        static string Text(string name) => Host.Named(name).GetComponent<TextMeshProUGUI>().text;
         static int Count(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
-        static float Stat(string name) => stats.instance.getStat(name);
 
         static void Boot()
         {

@@ -19,8 +19,6 @@ namespace GameTests
     /// </summary>
     public class RunTests : GameTest
     {
-        static float X => player.transform.position.x;
-        static float HP => player.GetComponent<playerHP>().getHP();
 
         static void Play(Action add = null) => Host.Play(add);
 
