@@ -66,6 +66,9 @@ namespace Example
             return (T)value;
         }
 
+        /// <summary>enemyHP's four blank health icons (above 50 %, to 50 %, to 25 %, to 10 %).</summary>
+        public static Sprite[] HealthIcons => Cached("healthIcons", () => new[] { Make.BlankSprite("health100"), Make.BlankSprite("health50"), Make.BlankSprite("health25"), Make.BlankSprite("health10") });
+
         /// <summary>A blast: a blank sprite (the animation is art).</summary>
         public static GameObject Explosion => Cached("explosion", () =>
         {

@@ -274,18 +274,16 @@ namespace Example
             hp.health = health;
             hp.curHealth = health;
             hp.score = score;
-            hp.healthIcons = HealthIcons;
+            hp.healthIcons = Assets.HealthIcons;
             hp.explosion = Assets.Explosion;
             return hp;
         }
-
-        static Sprite[] HealthIcons => Assets.Cached("bosses.healthIcons", () => new[] { Make.BlankSprite("health0"), Make.BlankSprite("health1"), Make.BlankSprite("health2"), Make.BlankSprite("health3") });
 
         /// <summary>The health icon (enemyHP.healthObject) y above the body.</summary>
         static GameObject HealthIcon(GameObject go, float y)
         {
             GameObject icon = Make.Go("health", go.transform, 0, y);
-            Make.Sprite(icon).sprite = HealthIcons[0];
+            Make.Sprite(icon).sprite = Assets.HealthIcons[0];
             return icon;
         }
 

@@ -12,9 +12,6 @@ namespace Example
     {
         static gameManager gm => Assets.gm;
 
-        /// <summary>Four blank health icons (above 50 %, to 50 %, to 25 %, to 10 %).</summary>
-        static Sprite[] Icons => Assets.Cached("healthIcons", () => new[] { Make.BlankSprite("health100"), Make.BlankSprite("health50"), Make.BlankSprite("health25"), Make.BlankSprite("health10") });
-
         /// <summary>A wreck left where a big enemy was destroyed (enemyHP.destroyedObject).</summary>
         public static GameObject Wreck => Assets.Cached("wreck", () =>
         {
@@ -57,7 +54,7 @@ namespace Example
         {
             enemyHP hp = go.AddComponent<enemyHP>();
             hp.myGameManager = gm;
-            hp.healthIcons = Icons;
+            hp.healthIcons = Assets.HealthIcons;
             hp.explosion = Assets.Explosion;
             hp.mainEnemy = main;
             return hp;
