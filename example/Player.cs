@@ -100,8 +100,9 @@ namespace Example
         {
             GameObject go = Assets.Prefab("hpbar");
             go.AddComponent<RectTransform>();
-            Make.Image("top", go.transform);
-            Make.Image("bottom", go.transform);
+            // A segment is 25 x 40, the size setUIHP writes; a full one keeps its "bottom" at that.
+            Make.Image("top", go.transform).GetComponent<RectTransform>().sizeDelta = new Vector2(25, 40);
+            Make.Image("bottom", go.transform).GetComponent<RectTransform>().sizeDelta = new Vector2(25, 40);
             return go;
         });
     }

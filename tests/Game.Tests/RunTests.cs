@@ -155,7 +155,8 @@ namespace GameTests
 
         /// <summary>
         /// Job 17: a loot trap's 20 damage is divided by armor, flashes the blood overlay and redraws
-        /// the bar (6 segments for 60 max HP, the lost part 2.5 wide per HP on top); regen heals
+        /// the bar (6 segments of 25 x 40 for 60 max HP, the lost part 2.5 wide per HP on top, the
+        /// rest below); regen heals
         /// healthRegen / 2 every 0.5 s; a trap of 1000 damage takes HP to 0: the run ends, the
         /// game-over panel shows the score and the carried scrap, and the totals and the grave (half
         /// of score plus the materials' value) are saved.
@@ -169,6 +170,8 @@ namespace GameTests
                 LevelObjects.LootTrap(null, 12);
                 LevelObjects.LootTrap(null, 20).damage = 1000;
             });
+            foreach (Transform segment in Host.Named("hpContainer").transform)
+                Assert.Equal(new Vector2(25, 40), segment.GetChild(1).GetComponent<RectTransform>().sizeDelta);
             Host.Walk(11, () => HP < 60);
             Assert.Equal(60 - 20 / stats.instance.getStat("armor"), HP);
             Assert.Equal(1, Host.Named("blood").GetComponent<CanvasGroup>().alpha);
@@ -177,7 +180,12 @@ namespace GameTests
             Transform bar = Host.Named("hpContainer").transform;
             Assert.Equal(6, bar.childCount);
             float lost = 0;
-            foreach (Transform segment in bar) lost += segment.GetChild(0).GetComponent<RectTransform>().sizeDelta.x;
+            foreach (Transform segment in bar)
+            {
+                float top = segment.GetChild(0).GetComponent<RectTransform>().sizeDelta.x;
+                lost += top;
+                Assert.Equal(25, top + segment.GetChild(1).GetComponent<RectTransform>().sizeDelta.x, 0.01f);
+            }
             Assert.Equal((60 - HP) * 2.5f, lost, 0.1f);
 
             float regen = stats.instance.getStat("healthRegen") / 2, before = HP;
