@@ -1,6 +1,7 @@
 // A stand-in for the Unity engine, not the engine: plain 2D physics. Colliders are boxes and circles
-// placed by their transform (rotation ignored); after each FixedUpdate, pairs that start, keep on or
-// stop overlapping get the trigger or collision messages. No forces, gravity or push-out.
+// placed by their transform; a box is turned by its transform's world rotation about z (raycasts take
+// boxes unturned). After each FixedUpdate, pairs that start, keep on or stop overlapping get the
+// trigger or collision messages. No forces, gravity or push-out.
 using System;
 using System.Collections.Generic;
 
@@ -150,10 +151,13 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>A collider's place this step: centre, half extents, radius (-1 for a box).</summary>
+        /// <summary>
+        /// A collider's place this step: centre, half extents along its own x axis u and y axis
+        /// (u turned a quarter left), radius (-1 for a box).
+        /// </summary>
         struct Shape
         {
-            public Vector2 c, e;
+            public Vector2 c, e, u;
             public float r;
 
             public Shape(Collider2D collider)
@@ -161,7 +165,12 @@ namespace UnityEngine
                 c = collider.center;
                 r = collider.circleRadius;
                 e = collider.extents;
+                Vector3 right = collider.transform.right;
+                u = new Vector2(right.x, right.y);
             }
+
+            /// <summary>How far the box reaches from its centre along the unit direction n.</summary>
+            public float Reach(Vector2 n) => e.x * Math.Abs(u.x * n.x + u.y * n.y) + e.y * Math.Abs(u.x * n.y - u.y * n.x);
         }
 
         static bool Overlap(Shape a, Shape b)
@@ -171,11 +180,20 @@ namespace UnityEngine
                 float dx = a.c.x - b.c.x, dy = a.c.y - b.c.y;
                 return dx * dx + dy * dy < (a.r + b.r) * (a.r + b.r);
             }
-            if (Math.Abs(a.c.x - b.c.x) >= a.e.x + b.e.x || Math.Abs(a.c.y - b.c.y) >= a.e.y + b.e.y) return false;
-            if (a.r < 0 && b.r < 0) return true;
+            if (a.r < 0 && b.r < 0)
+            {
+                // Two boxes overlap unless one of their four edge directions separates them.
+                foreach (Vector2 n in new[] { a.u, new Vector2(-a.u.y, a.u.x), b.u, new Vector2(-b.u.y, b.u.x) })
+                {
+                    if (Math.Abs((b.c.x - a.c.x) * n.x + (b.c.y - a.c.y) * n.y) >= a.Reach(n) + b.Reach(n)) return false;
+                }
+                return true;
+            }
+            // A circle against a box, in the box's own frame: the nearest point of the box.
             Shape circle = a.r >= 0 ? a : b, box = a.r >= 0 ? b : a;
-            float nx = Math.Clamp(circle.c.x, box.c.x - box.e.x, box.c.x + box.e.x) - circle.c.x;
-            float ny = Math.Clamp(circle.c.y, box.c.y - box.e.y, box.c.y + box.e.y) - circle.c.y;
+            float cx = circle.c.x - box.c.x, cy = circle.c.y - box.c.y;
+            float lx = cx * box.u.x + cy * box.u.y, ly = cy * box.u.x - cx * box.u.y;
+            float nx = lx - Math.Clamp(lx, -box.e.x, box.e.x), ny = ly - Math.Clamp(ly, -box.e.y, box.e.y);
             return nx * nx + ny * ny < circle.r * circle.r;
         }
 

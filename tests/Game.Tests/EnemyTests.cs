@@ -188,12 +188,25 @@ namespace GameTests
             Assert.InRange(x, 1, 1.5f);
         }
 
+        /// <summary>
+        /// It comes over the player and its beam, pointing down, hurts the player below; held still,
+        /// its beam misses the player 3 units to the side.
+        /// </summary>
         [Fact]
-        public void Ufo1FollowsThePlayer()
+        public void Ufo1FollowsThePlayerAndBeamsDown()
         {
             Arena(() => Place(Enemies.Ufo1, 8, 7));
+            float start = HP;
             Host.Seconds(5);
             Assert.InRange(At("ufo1").x, -0.2f, 0.2f);
+            Assert.True(HP < start);
+            Host.Named("ufo1").GetComponent<ufo1>().enabled = false;
+            player.transform.position += new Vector3(3, 0, 0);
+            Host.Frames(1);
+            float aside = HP;
+            Host.Seconds(1);
+            Assert.True(HP >= aside);
+            Assert.NotNull(Host.Named("laserBeam"));
         }
 
         /// <summary>After its wait and half its charge both lasers fire, the falling one over the player's x.</summary>
