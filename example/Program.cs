@@ -24,8 +24,9 @@ namespace Example
             run.Start(seed);
             if (args.Contains("--quit"))
             {
-                Click("Quit");
-                float ran = EngineLoop.Run(seconds);
+                float ran = 0;
+                Click("Quit", () => { EngineLoop.Frame(); ran += 1 / 60f; });
+                ran += EngineLoop.Run(seconds);
                 Console.WriteLine($"quit from the menu after {ran:F2} s");
                 return 0;
             }
@@ -34,12 +35,22 @@ namespace Example
             return 0;
         }
 
-        /// <summary>Invokes the onClick of the active button of that name, as a click does.</summary>
-        public static bool Click(string name)
+        /// <summary>
+        /// Clicks the active button of that name as a player does, a frame a step: the pointer
+        /// moves over it, presses, releases and moves away. frame runs a frame (EngineLoop.Frame if null).
+        /// </summary>
+        public static bool Click(string name, Action frame = null)
         {
             Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.gameObject.name == name);
-            button?.onClick.Invoke();
-            return button != null;
+            if (button == null) return false;
+            foreach (bool pressed in new[] { false, true, false })
+            {
+                Input.SetPointer(button.gameObject, pressed);
+                if (frame != null) frame();
+                else EngineLoop.Frame();
+            }
+            Input.SetPointer(null, false);
+            return true;
         }
     }
 
@@ -71,7 +82,7 @@ namespace Example
         {
             shots = firstShots = gm.shotsFired;
             kills = firstKills = gm.enemiesKilled;
-            Program.Click("Play");
+            Program.Click("Play", () => Frames(1));
             Log($"Play: depth {gm.levelDepth}, score {gm.score}, HP {gm.playerHP}, weather {gm.weatherThemes[gm.gameWeather]}");
             float end = time + seconds;
             while (time < end && !ended)
@@ -100,7 +111,7 @@ namespace Example
             if (!player) return;
             if (gm.isLooting)
             {
-                Program.Click("lootButton1");
+                Program.Click("lootButton1", () => Frames(1));
                 return;
             }
             Input.SetAxis("Horizontal", 1);

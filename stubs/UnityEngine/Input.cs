@@ -1,5 +1,6 @@
 // A stand-in for the Unity engine, not the engine: one table of virtual axes, buttons and keys that
-// the host sets; a button or key is down or up in the one frame in which it changed.
+// the host sets; a button or key is down or up in the one frame in which it changed. The host also
+// says which UI object the pointer is over and whether its left button is held (SetPointer).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -24,6 +25,16 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool pressed) => SetButton("key:" + key, pressed);
 
         public static void SetJoystickNames(params string[] names) => joysticks = names;
+
+        internal static GameObject pointerOver;
+        internal static bool pointerPressed;
+
+        /// <summary>The UI object under the pointer (null for none) and whether the left button is held.</summary>
+        public static void SetPointer(GameObject over, bool pressed)
+        {
+            pointerOver = over;
+            pointerPressed = pressed;
+        }
 
         internal static void BeginFrame()
         {

@@ -1,5 +1,8 @@
 // A stand-in for the Unity engine's UI, events and EventSystem, not the engine: the data the scripts
-// write and read, UnityEvents, and the selection that SetSelectedGameObject moves.
+// write and read, UnityEvents, and the selection that SetSelectedGameObject moves. Each frame the
+// EventSystem hands on the player's input: Submit and the Vertical / Horizontal steps to the
+// selection (moving it among its siblings, in order), and the pointer the host sets with
+// Input.SetPointer (enter, exit, down, a click on release) to the UI objects under it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -122,10 +125,11 @@ namespace UnityEngine.EventSystems
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
     public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
-    /// <summary>Holds the selection; the enabled one is current.</summary>
+    /// <summary>Holds the selection and hands on the player's input; the enabled one is current.</summary>
     public class EventSystem : Behaviour
     {
-        GameObject selected;
+        GameObject selected, hovered, pressedOn;
+        bool wasPressed;
 
         public static EventSystem current { get; set; }
 
@@ -148,6 +152,72 @@ namespace UnityEngine.EventSystems
             {
                 if (component is T handler && component is Behaviour behaviour && behaviour.enabled) send(handler);
             }
+        }
+
+        void Update()
+        {
+            if (selected && selected.activeInHierarchy)
+            {
+                if (Input.GetButtonDown("Submit"))
+                {
+                    Notify<ISubmitHandler>(selected, handler => handler.OnSubmit(new BaseEventData(this)));
+                    selected.GetComponent<UI.Button>()?.onClick.Invoke();
+                }
+                float step = Input.GetButtonDown("Vertical") ? -Input.GetAxisRaw("Vertical") : Input.GetButtonDown("Horizontal") ? Input.GetAxisRaw("Horizontal") : 0;
+                Transform parent = selected.transform.parent;
+                if (step != 0 && parent != null)
+                {
+                    int i = IndexIn(parent, selected.transform);
+                    for (i += Math.Sign(step); i >= 0 && i < parent.childCount; i += Math.Sign(step))
+                    {
+                        GameObject next = parent.GetChild(i).gameObject;
+                        UI.Selectable selectable = next.GetComponent<UI.Selectable>();
+                        if (next.activeInHierarchy && selectable != null && selectable.enabled)
+                        {
+                            SetSelectedGameObject(next);
+                            break;
+                        }
+                    }
+                }
+            }
+
+            GameObject over = Input.pointerOver;
+            if (over != hovered)
+            {
+                // Exit goes up from the old object to where the new one is under, enter likewise.
+                for (Transform t = hovered ? hovered.transform : null; t != null && !(over && Under(over.transform, t)); t = t.parent)
+                    Notify<IPointerExitHandler>(t.gameObject, handler => handler.OnPointerExit(new PointerEventData(this)));
+                for (Transform t = over ? over.transform : null; t != null && !(hovered && Under(hovered.transform, t)); t = t.parent)
+                    Notify<IPointerEnterHandler>(t.gameObject, handler => handler.OnPointerEnter(new PointerEventData(this)));
+                hovered = over;
+            }
+            if (Input.pointerPressed && !wasPressed && over && over.activeInHierarchy)
+            {
+                pressedOn = over;
+                Notify<IPointerDownHandler>(over, handler => handler.OnPointerDown(new PointerEventData(this)));
+                if (over.GetComponent<UI.Selectable>() != null) SetSelectedGameObject(over);
+            }
+            if (!Input.pointerPressed && wasPressed && over && over == pressedOn && over.activeInHierarchy)
+                over.GetComponent<UI.Button>()?.onClick.Invoke();
+            wasPressed = Input.pointerPressed;
+        }
+
+        static int IndexIn(Transform parent, Transform child)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                if (parent.GetChild(i) == child) return i;
+            }
+            return -1;
+        }
+
+        static bool Under(Transform t, Transform ancestor)
+        {
+            for (; t != null; t = t.parent)
+            {
+                if (t == ancestor) return true;
+            }
+            return false;
         }
 
         void OnEnable() => current = this;

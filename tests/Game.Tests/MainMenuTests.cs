@@ -150,25 +150,47 @@ namespace GameTests
             Assert.Equal((1, 3, 2, 1), (Get<TMP_Dropdown>("UIColorDropdown").value, Get<TMP_Dropdown>("ScreenDropdown").value, Get<TMP_Dropdown>("AimModeDropdown").value, Get<TMP_Dropdown>("JumpModeDropdown").value));
         }
 
+        /// <summary>The pointer over that UI object (null: over none), pressed or not, for a frame.</summary>
+        static void Point(GameObject over, bool pressed = false)
+        {
+            Input.SetPointer(over, pressed);
+            Host.Frames(1);
+        }
+
+        /// <summary>
+        /// By keys and pointer alone: a step down moves the focus with the hover sound, Submit
+        /// opens the focused entry with the click sound, the pointer greys a row and restores it,
+        /// a pointer click chooses; one Cancel goes back one step and the panel's button is focused
+        /// again; a connected controller refocuses; a held step scrolls the list to its focused row.
+        /// </summary>
         [Fact]
         public void NavigationGivesLooksAndSoundsGoesBackFocusesScrollsAndShowsTheCursor()
         {
             // Play was focused when the menu woke, before its Start fetched the audio manager.
             EventSystem events = EventSystem.current;
             Assert.Same(Host.Named("Play"), events.currentSelectedGameObject);
-            buttons depot = Get<buttons>("Depot");
-            TextMeshProUGUI label = depot.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-            depot.OnPointerEnter(new PointerEventData(events));
-            Assert.True(label.color == Color.gray && Sound("button-hover1").isPlaying);
-            depot.OnPointerExit(new PointerEventData(events));
-            Assert.Equal(Color.white, label.color);
-            depot.OnPointerDown(new PointerEventData(events));
-            Assert.True(Sound("button1").isPlaying);
             Assert.Equal("cursorDefault", Cursor.texture.name);
+            Input.SetAxis("Vertical", -1);
+            Host.Frames(1);
+            Input.SetAxis("Vertical", 0);
+            Assert.Same(Host.Named("Loadout"), events.currentSelectedGameObject);
+            Assert.True(Sound("button-hover1").isPlaying);
+            Host.Press("Submit");
+            Assert.True(Host.Named("LoadoutMenu") && Sound("button1").isPlaying);
 
-            Click("Settings");
+            Host.Press("Submit");
+            GameObject row = Host.Named("OverlayListContent").transform.GetChild(1).gameObject;
+            Point(row);
+            Assert.Equal(new Color(0.13f, 0.13f, 0.13f, 1), row.GetComponent<Image>().color);
+            Point(null);
+            Assert.Equal(Color.black, row.GetComponent<Image>().color);
+            Point(row);
+            Point(row, true);
+            Point(row);
+            Assert.Equal(1, gm.selectedWeapon);
             Host.Press("Cancel");
-            Assert.Null(Host.Named("SettingsPanel"));
+            Assert.True(Host.Named("LoadoutMenu"));
+            Host.Press("Cancel");
             Assert.Same(Host.Named("Play"), events.currentSelectedGameObject);
 
             // An empty joystick slot is no controller; a named one focuses the panel's button again.
@@ -183,17 +205,16 @@ namespace GameTests
             Click("Depot");
             Host.Frames(2);
             Transform rows = Host.Named("DepotListContent").transform;
-            events.SetSelectedGameObject(rows.GetChild(3).gameObject);
-            Assert.Equal((Color.black, new Color(0.13f, 0.13f, 0.13f, 1)), (rows.GetChild(0).GetComponent<Image>().color, rows.GetChild(3).GetComponent<Image>().color));
+            events.SetSelectedGameObject(rows.GetChild(rows.childCount - 2).gameObject);
             Input.SetAxis("Vertical", -1);
             Host.Frames(30);
-            Assert.InRange(Get<ScrollRect>("DepotList").normalizedPosition.y, 0, 0.05f);
             Input.SetAxis("Vertical", 0);
-            // One Cancel goes back one step: from a material's detail to the depot, its row focused.
-            rows.GetChild(3).GetComponent<Button>().onClick.Invoke();
+            Assert.InRange(Get<ScrollRect>("DepotList").normalizedPosition.y, 0, 0.05f);
+            // From a material's detail, one Cancel goes back to the depot with its row focused.
+            Host.Press("Submit");
             Host.Press("Cancel");
             Assert.True(Host.Named("DepotPanel"));
-            Assert.Same(rows.GetChild(3).gameObject, events.currentSelectedGameObject);
+            Assert.Same(rows.GetChild(rows.childCount - 1).gameObject, events.currentSelectedGameObject);
 
             gm.UIColor = 1;
             Host.Frames(1);
