@@ -27,13 +27,15 @@ namespace UnityEngine
         public static void SetJoystickNames(params string[] names) => joysticks = names;
 
         internal static GameObject pointerOver;
-        internal static bool pointerPressed;
+
+        /// <summary>The pointer's left button, a button of the table, so it has its down and up frames.</summary>
+        internal const string pointerButton = "pointer";
 
         /// <summary>The UI object under the pointer (null for none) and whether the left button is held.</summary>
         public static void SetPointer(GameObject over, bool pressed)
         {
             pointerOver = over;
-            pointerPressed = pressed;
+            SetButton(pointerButton, pressed);
         }
 
         internal static void BeginFrame()

@@ -129,7 +129,6 @@ namespace UnityEngine.EventSystems
     public class EventSystem : Behaviour
     {
         GameObject selected, hovered, pressedOn;
-        bool wasPressed;
 
         public static EventSystem current { get; set; }
 
@@ -167,7 +166,7 @@ namespace UnityEngine.EventSystems
                 Transform parent = selected.transform.parent;
                 if (step != 0 && parent != null)
                 {
-                    int i = IndexIn(parent, selected.transform);
+                    int i = parent.children.IndexOf(selected.transform);
                     for (i += Math.Sign(step); i >= 0 && i < parent.childCount; i += Math.Sign(step))
                     {
                         GameObject next = parent.GetChild(i).gameObject;
@@ -191,24 +190,14 @@ namespace UnityEngine.EventSystems
                     Notify<IPointerEnterHandler>(t.gameObject, handler => handler.OnPointerEnter(new PointerEventData(this)));
                 hovered = over;
             }
-            if (Input.pointerPressed && !wasPressed && over && over.activeInHierarchy)
+            if (Input.GetButtonDown(Input.pointerButton) && over && over.activeInHierarchy)
             {
                 pressedOn = over;
                 Notify<IPointerDownHandler>(over, handler => handler.OnPointerDown(new PointerEventData(this)));
                 if (over.GetComponent<UI.Selectable>() != null) SetSelectedGameObject(over);
             }
-            if (!Input.pointerPressed && wasPressed && over && over == pressedOn && over.activeInHierarchy)
+            if (Input.GetButtonUp(Input.pointerButton) && over && over == pressedOn && over.activeInHierarchy)
                 over.GetComponent<UI.Button>()?.onClick.Invoke();
-            wasPressed = Input.pointerPressed;
-        }
-
-        static int IndexIn(Transform parent, Transform child)
-        {
-            for (int i = 0; i < parent.childCount; i++)
-            {
-                if (parent.GetChild(i) == child) return i;
-            }
-            return -1;
         }
 
         static bool Under(Transform t, Transform ancestor)
