@@ -40,8 +40,8 @@ public class LevelManager : MonoBehaviour
         Blocks chosenBlock;
         float currentWidth, currentHeight;
 
-        //Global difficulty balance
-        if (myGameManager.levelDepth > 1 && thisLevelDifficulty < 6) { thisLevelDifficulty = myGameManager.levelDepth; }
+        //Global difficulty balance: the depth, capped at 5
+        if (myGameManager.levelDepth > 1) { thisLevelDifficulty = myGameManager.levelDepth < 6 ? myGameManager.levelDepth : 5; }
     
         // The upper bound is exclusive. At difficulty 3, for example, the count is 5 to 7.
         thisLevelBlockAmount = Random.Range(2 + thisLevelDifficulty, 2 + (thisLevelDifficulty * 2));
@@ -99,9 +99,8 @@ public class LevelManager : MonoBehaviour
         {
             thisLevelPathAmount = Random.Range(2, 6);
             // Picks are re-rolled until they differ from the previous path block, so two in a row
-            // are never the same. If only one path block fits the difficulty, this loop never
-            // ends.
-            prevPath = new GameObject();
+            // are never the same, unless only one path block fits the difficulty.
+            prevPath = null;
             //pathBlocks
             for (int i = 0; i < thisLevelPathAmount; i++)
             {
@@ -109,7 +108,7 @@ public class LevelManager : MonoBehaviour
                 {
                     chosenBlock = randomBlock(pathBlocks, thisLevelDifficulty);
                 }
-                while (chosenBlock.block == prevPath);
+                while (chosenBlock.block == prevPath && filterBlocks(pathBlocks, thisLevelDifficulty).Count > 1);
 
                 Instantiate(chosenBlock.block, new Vector3(currentWidth, currentHeight, 0), new Quaternion(0, 0, 0, 1));
                 currentWidth += chosenBlock.width;

@@ -46,10 +46,11 @@ public class playerHP : MonoBehaviour
                 {
                     lostHP = lostHP * (((stats.instance.getStat("maxHP") - i))*0.1f);
                 }
+                float segmentWidth = lostHP;
                 lostHP = lostHP - (lostHP * (currentHP-i)*0.1f);
-                if(lostHP > 25f)
+                if(lostHP > segmentWidth)
                 {
-                    lostHP = 25f;
+                    lostHP = segmentWidth;
                 }
                 barTop.GetComponent<RectTransform>().sizeDelta = new Vector2(lostHP,40f);
                 barBot.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 40f);
@@ -64,7 +65,7 @@ public class playerHP : MonoBehaviour
                 }
                 barTop.GetComponent<RectTransform>().sizeDelta = new Vector2(lostHP - (lostHP * (currentHP - i) * 0.1f), 40f);
                 barTop.localPosition = new Vector3(barTop.localPosition.x + (lostHP * (currentHP - i) * 0.1f), barTop.localPosition.y, barTop.localPosition.z);
-                barBot.GetComponent<RectTransform>().sizeDelta = new Vector2(25f * (currentHP - i) * 0.1f, 40f);
+                barBot.GetComponent<RectTransform>().sizeDelta = new Vector2(lostHP * (currentHP - i) * 0.1f, 40f);
             } else
             {
                 barTop.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, 40f);
@@ -153,8 +154,9 @@ public class playerHP : MonoBehaviour
     void Update()
     {
         
-        // Regen keeps running during pause because this does not check isPaused.
-        if (regenTimer > 0.5f)
+        // Regen keeps running during pause because this does not check isPaused; it ends with
+        // the game.
+        if (regenTimer > 0.5f && !myGameManager.isGameOver)
         {
             regenTimer = 0f;
             regen();
@@ -163,9 +165,9 @@ public class playerHP : MonoBehaviour
 
         if(bloodAlphaTransition > 0)
         {
-            blood.GetComponent<CanvasGroup>().alpha = bloodAlphaTransition;
             // The flash fades from full to 0 over 0.5 s after each hit.
             bloodAlphaTransition = Mathf.Lerp(bloodAlpha, 0, bloodTimer / 0.5f);
+            blood.GetComponent<CanvasGroup>().alpha = bloodAlphaTransition;
         } 
         bloodTimer += Time.deltaTime;
         screamTimer += Time.deltaTime;

@@ -193,6 +193,13 @@ namespace GameTests
             Host.Frames(32);
             Assert.Equal(before + regen, HP, 0.01f);
 
+            // Max HP 35: the last of four segments is half wide, and stays so when all of it is lost.
+            stats.instance.setStat("maxHP", 35 - Stat("maxHP"));
+            player.GetComponent<playerHP>().setHP(20 - HP, true);
+            Host.Frames(1);
+            Assert.Equal(4, bar.childCount);
+            Assert.Equal(12.5f, bar.GetChild(bar.childCount - 1).GetChild(0).GetComponent<RectTransform>().sizeDelta.x);
+
             Host.Walk(19);
             Assert.Equal(0, HP);
             Assert.True(gm.isGameOver);
@@ -388,6 +395,27 @@ namespace GameTests
             Assert.Equal(5, gm.levelDepth);
             Assert.Equal(0, Count<nextLevel>());
             Assert.True(Count<extractionPoint>() > 0);
+        }
+
+        /// <summary>
+        /// Job 2, the level: LevelManager takes the blocks that fit its difficulty, the depth up to
+        /// 5; deeper, it takes those of 5. A single path block that fits is used stretch after stretch.
+        /// </summary>
+        [Fact]
+        public void TheLevelTakesTheBlocksOfItsDepthUpToFive()
+        {
+            bool built = System.Threading.Tasks.Task.Run(() => Play(() =>
+            {
+                gm.levelDepth = 9;
+                UnityEngine.Object.FindObjectsOfType<LevelManager>()[0].pathBlocks = new List<Blocks>
+                {
+                    Make.Block(Make.FlatBlock("path5", 40), 40, 0, 5, 6), Make.Block(Make.FlatBlock("path6", 40), 40, 0, 6, 100),
+                };
+            })).Wait(TimeSpan.FromSeconds(20));
+            Assert.True(built);
+            Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
+            Assert.True(all.Count(t => t.name == "path5(Clone)") >= 2);
+            Assert.DoesNotContain(all, t => t.name == "path6(Clone)");
         }
 
         /// <summary>
