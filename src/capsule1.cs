@@ -112,14 +112,14 @@ public class capsule1 : MonoBehaviour
     void OnCollisionEnter2D(Collision2D collision) {
         // Damage and push happen only while falling, once per contact. The push points away from
         // the side the player is on.
-        if (leftCheck.GetComponent<fallCheck>().bPlayer && !bPushPlayer && !bLanded)
+        if (leftCheck.GetComponent<fallCheck>().bPlayer && !bPushPlayer && !bLanded && collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<playerHP>().setHP(-1.0f * damage, false);
             collision.gameObject.GetComponent<playercontroller>().pushPlayer(new Vector3(pushForce.x, pushForce.y, pushForce.z));
             bPushPlayer = true;
         }
 
-        if (rightCheck.GetComponent<fallCheck>().bPlayer && !bPushPlayer && !bLanded)
+        if (rightCheck.GetComponent<fallCheck>().bPlayer && !bPushPlayer && !bLanded && collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<playerHP>().setHP(-1.0f * damage, false);
             collision.gameObject.GetComponent<playercontroller>().pushPlayer(new Vector3(pushForce.x * -1.0f, pushForce.y, pushForce.z));

@@ -148,7 +148,7 @@ public class crawler1Move : MonoBehaviour
     {
         // Hits have a 0.5 s cooldown and need the player at the front. The player is knocked back
         // only when the crawler is moving horizontally.
-        if (frontCheck.GetComponent<frontCheck>().bPlayer && !bPushPlayer && pushTimer > 0.5f)
+        if (frontCheck.GetComponent<frontCheck>().bPlayer && !bPushPlayer && pushTimer > 0.5f && collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<playerHP>().setHP(-1.0f * damage, false);
             if (directionName == "left" || directionName == "right") {

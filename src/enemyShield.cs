@@ -109,9 +109,10 @@ public class enemyShield : MonoBehaviour
         if (refreshTimer >= refreshTime && !bRefreshed)
         {
             bRefreshed = true;
+            // Only a broken shield grows back from nothing; one that was only hit stays full size.
+            if (bDestroyed) { animTimer = 0f; }
             bDestroyed = false;
             shieldHealth = maxShieldHealth;
-            animTimer = 0f;
         }
 
         //destroyed-animation (flickering)

@@ -64,7 +64,7 @@ public class harvester1Move : MonoBehaviour
     void OnCollisionEnter2D(Collision2D collision)
     {
         // frontCheck for player, apply damage when player is colliding
-        if (frontCheck.GetComponent<frontCheck>().bPlayer && !bPushPlayer)
+        if (frontCheck.GetComponent<frontCheck>().bPlayer && !bPushPlayer && collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<playerHP>().setHP(-1 * damage, false);
 
@@ -95,6 +95,8 @@ public class harvester1Move : MonoBehaviour
     {
 
         thisRigidbody = GetComponent<Rigidbody2D>();
+        // Full health to compare with, so the first frame counts no hit.
+        health = enemy.GetComponent<enemyHP>().health;
     }
 
     void Update()

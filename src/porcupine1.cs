@@ -93,7 +93,7 @@ public class porcupine1 : MonoBehaviour
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (frontCheck.GetComponent<frontCheck>().bPlayer == true && bPushPlayer == false)
+        if (frontCheck.GetComponent<frontCheck>().bPlayer == true && bPushPlayer == false && collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<playerHP>().setHP(-1f * damage, false);
             if (direction == -1)
@@ -124,6 +124,8 @@ public class porcupine1 : MonoBehaviour
         startShooting = Random.Range(0, fireRate);           //randomize start of firing
         timeCounter = startShooting;
         fireRateRnd = fireRate + Random.Range(0f, 0.5f);    //randomize fire rate
+        // Full health to compare with, so the first frame counts no hit.
+        health = enemy.GetComponent<enemyHP>().health;
     }
 
     void Update()

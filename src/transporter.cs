@@ -48,7 +48,7 @@ public class transporter : MonoBehaviour
     {
         // bPushPlayer lets the player be hit once per contact; it is cleared only in
         // OnCollisionExit2D.
-        if (bodyCollider.GetComponent<colliderCheck>().bPlayer == true && !bPushPlayer)
+        if (bodyCollider.GetComponent<colliderCheck>().bPlayer == true && !bPushPlayer && collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<playerHP>().setHP(-1f*damage, false);
             // Pushes along the walking direction: facing left flips the x of pushForce, giving

@@ -100,6 +100,50 @@ namespace GameTests
             Assert.NotNull(Host.Named("wreck(Clone)"));
         }
 
+        /// <summary>
+        /// A shield comes back at full health after 5 s without hits: one that was only hit stays
+        /// at full size meanwhile; a broken one shrinks away and grows back.
+        /// </summary>
+        [Fact]
+        public void AShieldRefillsAfterFiveSecondsWithoutHits()
+        {
+            Arena(() => Place(Enemies.Strider1, 20, 1));
+            enemyHP strider = Host.Named("strider1").GetComponent<enemyHP>();
+            enemyShield shield = Host.Named("shield").GetComponent<enemyShield>();
+            Host.Seconds(0.5f);
+            strider.damageEnemy(20);
+            float smallest = 1;
+            for (int i = 0; i < 320; i++)
+            {
+                Host.Frames(1);
+                smallest = Math.Min(smallest, shield.transform.localScale.x);
+            }
+            Assert.Equal((1f, 50f), (smallest, shield.getShieldHealth()));
+            strider.damageEnemy(100);
+            Host.Seconds(1);
+            Assert.Equal(0, shield.transform.localScale.x);
+            Host.Seconds(4.6f);
+            Assert.Equal((1f, 50f), (shield.transform.localScale.x, shield.getShieldHealth()));
+        }
+
+        /// <summary>
+        /// The transporter walking onto the next stretch of ground with the player right behind it,
+        /// in its body probe, goes on: only the player's own contact hurts.
+        /// </summary>
+        [Fact]
+        public void TheTransportersContactHurtsOnlyThePlayer()
+        {
+            Arena(() =>
+            {
+                Place(Enemies.Transporter, -1.55f, 0.74f);
+                Make.Ground(null, -12.7f, 0, 10);
+            });
+            float start = HP;
+            Host.Seconds(0.5f);
+            Assert.Equal(start, HP);
+            Assert.True(At("transporter").x < -3);
+        }
+
         /// <summary>The heavy path block's enemySpawner brings back a killed enemy once the player has left it.</summary>
         [Fact]
         public void TheSpawnerRespawnsTheKilledOnesWhenThePlayerLeaves()
