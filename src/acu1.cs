@@ -222,7 +222,8 @@ public class acu1 : MonoBehaviour
             if(rocketTimer > rocketInterval)
             {
                 rocketTimer = 0;
-                rocketInterval = Random.Range(0.25f, 2f);
+                // The longer interval stays while the battleship is on its way.
+                rocketInterval = bTowersDown ? Random.Range(5f, 10f) : Random.Range(0.25f, 2f);
 
                 GameObject nextRocket = rocketM;
                 if(Random.Range(0,2) > 0)

@@ -197,11 +197,10 @@ public class battleship1 : MonoBehaviour
                     if (landingTimer > 5) {
                         bossState = "starting";
                         startingTimer = 0.0f;
-                        // Appends four samples without removing any, so the list grows by four
-                        // with every landing. Flying then reads index 0, which is still the old
-                        // first sample.
+                        // Refills the delay line with the landed speed, so flying starts again
+                        // from rest and not from the samples taken before the landing.
                         for (int i = 0; i < 4; i++) {
-                            prevPosX.Add(shipPos.x);
+                            prevPosX[i] = shipPos.x;
                         }
                     }
                     landingTimer += Time.deltaTime;

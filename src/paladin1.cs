@@ -59,9 +59,8 @@ public class paladin1 : MonoBehaviour
     {
         if (directionCount < 3)
         {
-            // The && binds tighter than ||, so a groundCheck turn is taken even while bTurn is
-            // set.
-            if (groundCheck.GetComponent<groundCheck>().bTurn || frontCheck.GetComponent<frontCheck>().bTurn && bTurn == false)
+            // bTurn holds off another turn for 0.5 s, while a check may still report the edge.
+            if ((groundCheck.GetComponent<groundCheck>().bTurn || frontCheck.GetComponent<frontCheck>().bTurn) && bTurn == false)
             {
                 bTurn = true;
                 gameObject.transform.localScale = new Vector3(direction, 1, 1);
@@ -387,7 +386,7 @@ public class paladin1 : MonoBehaviour
         {
             // bPushPlayer allows one hit per contact and is cleared when the player's collider
             // leaves.
-            if (frontCheck.GetComponent<frontCheck>().bPlayer == true && bPushPlayer == false)
+            if (frontCheck.GetComponent<frontCheck>().bPlayer == true && bPushPlayer == false && collision.gameObject.tag == "Player")
             {
                 collision.gameObject.GetComponent<playerHP>().setHP(-1f * collisionDamage, false);
                 // Pushes the player along the boss's facing: negative x when direction is -1.

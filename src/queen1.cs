@@ -345,13 +345,13 @@ public class queen1 : MonoBehaviour
                     // jumps.
                     anglesLeft.Add(rotation);
                     anglesLeft.Remove(anglesLeft[0]);
-                    anglesLeft[1] = anglesLeft[1] * 0.5f + anglesLeft[0] * 0.5f;
+                    anglesLeft[1] = anglesLeft[1] * 0.5f + anglesLeft[2] * 0.5f;
                 }
                 else
                 {
                     anglesRight.Add(rotation);
                     anglesRight.Remove(anglesRight[0]);
-                    anglesRight[1] = anglesRight[1] * 0.5f + anglesRight[0] * 0.5f;
+                    anglesRight[1] = anglesRight[1] * 0.5f + anglesRight[2] * 0.5f;
                 }
 
                 rotateTimer = 0f;

@@ -70,7 +70,7 @@ public class shover1 : MonoBehaviour
 	private void OnCollisionEnter2D (Collision2D collision)
 	{
 		// Only pushes while moving, and only once until the player leaves contact.
-		if (!reachedEnd && frontCheck.GetComponent<frontCheck>().bPlayer && !bPushPlayer)
+		if (!reachedEnd && frontCheck.GetComponent<frontCheck>().bPlayer && !bPushPlayer && collision.gameObject.tag == "Player")
 		{
 			collision.gameObject.GetComponent<playerHP>().setHP(-1f * collisionDamage, false);
 			if (direction == -1)
@@ -109,6 +109,11 @@ public class shover1 : MonoBehaviour
 		//bossContainer connected difference doesn't matter
 		if (!bossContainer.GetComponent<colliderCheck>().bPlayer || myGameManager.isPaused)
 		{
+			return;
+		}
+
+		//boss is alive
+		if (shover.GetComponent<enemyHP>().curHealth <= 0) {
 			return;
 		}
 

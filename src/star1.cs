@@ -66,13 +66,12 @@ public class star1 : MonoBehaviour
 
     void shootEveryDirection(int repetitions = 1)
     {
-        // Timer is not reset between repetitions, so once past 0.75 s each frame adds a repetition
-        // and the action ends within a few frames.
+        // Each repetition fires one burst and waits 0.75 s.
         if (timer > 0.75f)
         {
-            // internAction is never reset within an action, so the burst only fires once per
-            // action.
             repetitionsCount++;
+            timer = 0;
+            internAction = 0;
         } else if (timer > 0f && internAction == 0)
         {
             internAction++;
@@ -95,6 +94,8 @@ public class star1 : MonoBehaviour
         if (timer > 1.5f)
         {
             repetitionsCount++;
+            timer = 0;
+            internAction = 0;
         } else if (timer > 0.6f && internAction == 3)
         {
             internAction++;
@@ -156,6 +157,8 @@ public class star1 : MonoBehaviour
         if (timer > 0.5f)
         {
             repetitionsCount++;
+            timer = 0;
+            internAction = 0;
         }
         else if (internAction == 0)
         {

@@ -55,9 +55,9 @@ public class star2 : MonoBehaviour
     {
         if (timer > 0.75f)
         {
-            // timer and internAction are not reset here, so after the first repetition every later
-            // frame counts another repetition until the maximum is reached.
-            repetitionsCount += 1;            
+            repetitionsCount += 1;
+            timer = 0f;
+            internAction = 0;
         }
         else if (timer > 0f && internAction == 0)
         {
@@ -83,6 +83,8 @@ public class star2 : MonoBehaviour
         if (timer > 1.5f)
         {
             repetitionsCount += 1;
+            timer = 0f;
+            internAction = 0;
         }
         else if (timer > 0.6f && internAction == 3)
         {
@@ -154,6 +156,8 @@ public class star2 : MonoBehaviour
         if (timer > 0.5f)
         {
             repetitionsCount += 1;
+            timer = 0f;
+            internAction = 0;
         }
         else if (internAction == 0)
         {

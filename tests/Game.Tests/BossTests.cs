@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,6 +15,9 @@ namespace GameTests
     {
         static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
         static enemyHP Health(string name) => Host.Named(name).GetComponent<enemyHP>();
+
+        /// <summary>Sets a boss script's private field, as its own random roll would, to start the action under test.</summary>
+        static void Set(object script, string field, object value) => script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, value);
 
         static bool Open(string name)
         {
@@ -186,6 +191,80 @@ namespace GameTests
             Assert.True(Fight(4, true) && !All<rocket>().Any());
             Input.SetAxis("Horizontal", 0);
             Assert.True(Fight(5) && All<rocket>().Length > 1);
+
+            // Destroyed, it no longer turns to face the player on its other side.
+            float facing = shover.transform.localScale.x;
+            Health("shover1").damageEnemy(Health("shover1").health);
+            player.transform.position = new Vector3(shover.transform.position.x - 8 * facing, player.transform.position.y, 0);
+            Host.Frames(3);
+            Assert.Equal(facing, shover.transform.localScale.x);
+        }
+
+        /// <summary>
+        /// battleship1 lands once both its gun towers are down and, 8 s later, flies on from rest:
+        /// it does not replay the speeds it had before the landing, with the player far to its right.
+        /// </summary>
+        [Fact]
+        public void TheBattleshipFliesOnFromRestAfterItsLanding()
+        {
+            Enter(() => Bosses.Acu1Block, 18);
+            foreach (acuTower1 tower in All<acuTower1>()) tower.GetComponent<enemyHP>().damageEnemy(300);
+            Fight(8);
+            Transform ship = Assert.Single(All<battleship1>()).transform;
+            player.transform.position = new Vector3(ship.position.x + 20, player.transform.position.y, 0);
+            Fight(1);
+            foreach (battleshiptower1 tower in All<battleshiptower1>()) tower.GetComponent<enemyHP>().damageEnemy(1000);
+            Fight(1.5f);
+            player.transform.position = new Vector3(ship.position.x, player.transform.position.y, 0);
+            Fight(6.5f);
+            float x = ship.position.x;
+            Fight(0.7f);
+            Assert.InRange(ship.position.x - x, -0.5f, 0.5f);
+        }
+
+        /// <summary>
+        /// paladin1 charging from edge to edge turns once when its ledge probe reports an edge, and
+        /// not again for 0.5 s while the probe still reports it.
+        /// </summary>
+        [Fact]
+        public void PaladinTurnsOnceAtAnEdge()
+        {
+            Enter(() => Bosses.Paladin1Block);
+            paladin1 paladin = Host.Named("paladin1").GetComponent<paladin1>();
+            foreach ((string field, object value) in new (string, object)[] { ("newAction", false), ("action", 1), ("directionCount", 0), ("timer", 0f), ("bTurn", false) }) Set(paladin, field, value);
+            paladin.groundCheck.GetComponent<groundCheck>().bTurn = true;
+            float facing = paladin.transform.localScale.x;
+            int turns = 0;
+            for (int i = 0; i < 20; i++)
+            {
+                Host.Frames(1);
+                if (paladin.transform.localScale.x != facing) turns++;
+                facing = paladin.transform.localScale.x;
+            }
+            Assert.Equal(1, turns);
+        }
+
+        /// <summary>
+        /// star1 and stars1's star2 repeat a bullet pattern as often as rolled (set here): every
+        /// direction 3 times, 4 shots 0.75 s apart; the cycle twice, 4 shots over 0.6 s, again 1.5 s later.
+        /// </summary>
+        [Theory]
+        [InlineData("Star1Block", 0, 3, 12)]
+        [InlineData("Star1Block", 2, 2, 8)]
+        [InlineData("Stars1Block", 0, 3, 12)]
+        public void StarsRepeatTheirBulletPatternAsOftenAsRolled(string block, int action, int repetitions, int shots)
+        {
+            Enter(() => (GameObject)typeof(Bosses).GetProperty(block).GetValue(null));
+            if (block == "Stars1Block") Fight(8);
+            MonoBehaviour star = All<star1>().FirstOrDefault() ?? (MonoBehaviour)All<star2>().Single();
+            foreach ((string field, object value) in new (string, object)[] { ("bNewAction", false), ("action", action), ("repetitionsMax", repetitions), ("repetitionsCount", 0), ("timer", 0f), ("internAction", 0) }) Set(star, field, value);
+            HashSet<bullet> before = All<bullet>().ToHashSet(), fired = new HashSet<bullet>();
+            for (int i = 0; i < 45; i++)
+            {
+                Host.Frames(1, 0.05f);
+                fired.UnionWith(All<bullet>().Where(b => !before.Contains(b)));
+            }
+            Assert.Equal(shots, fired.Count);
         }
 
         /// <summary>
