@@ -13,7 +13,7 @@ public class playerArm : MonoBehaviour
     {
         float resultAngle;
         // With y at 0 the division gives ±infinity or NaN for 0/0; the callers replace those cases
-        // for sticks but not for the mouse.
+        // for sticks and skip 0/0 for the mouse.
         resultAngle = Mathf.Atan(ankathete / gegenkathete);
         // Radians to degrees.
         resultAngle = resultAngle * 57.29578f;
@@ -53,6 +53,8 @@ public class playerArm : MonoBehaviour
             Vector3 mousePos = Input.mousePosition;
             ax = mousePos.x - posOnScreen.x;
             ay = mousePos.y - posOnScreen.y;
+            // With the mouse right on the arm there is no direction, so the last pose is kept.
+            if (ax == 0 && ay == 0) { return; }
             float angleToMouse = getAngle(ax, ay);
             if (mousePos.x < posOnScreen.x)
             {

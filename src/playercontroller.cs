@@ -43,10 +43,10 @@ public class playercontroller : MonoBehaviour
     private Vector3 realPushPos = new Vector3(0f, 0f, 0f);
     private float pushTimerXMax = 0.5f;
     private float pushTimerXPercentage = 1f;
-    private float pushTimerX;
+    private float pushTimerX = 0.5f;
     private float pushTimerYMax = 0.5f;
     private float pushTimerYPercentage = 1f;
-    private float pushTimerY;
+    private float pushTimerY = 0.5f;
 
     public gameManager myGameManager;
 

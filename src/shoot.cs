@@ -776,14 +776,13 @@ public class shoot : MonoBehaviour
         Color chargingGlowColor = new Vector4(1, 1, 1, globalFunctions.EaseInQuad(0, 1, chargeProgress));
         chargingGlow.GetComponent<SpriteRenderer>().color = chargingGlowColor;
 
-        // Charging Sound
-        if (!chargingSoundPlaying && chargeProgress > 0)
+        // Charging Sound: it starts again after each shot while the trigger is held
+        if (charging && !chargingSoundPlaying && chargeProgress > 0)
         {
             chargingSoundPlaying = true;
             audioManager.Play("laser-charge-player");
         }
-        // The charge sound stops whenever the flag was cleared this frame: after a shot, or on any
-        // release frame.
+        // The charge sound stops on every release frame, while the charge runs down.
         if (!chargingSoundPlaying)
         {
             audioManager.Stop("laser-charge-player");
@@ -898,8 +897,8 @@ public class shoot : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Looping sounds are stopped while play is suspended. Returning early also freezes every
-        // timer, interntimeCounter included.
+        // Looping sounds are stopped while play is suspended, and start again with the next shot
+        // after it. Returning early also freezes every timer, interntimeCounter included.
         if (myGameManager.isGameOver || myGameManager.lockPlayerControls || myGameManager.isPaused)
         {
             audioManager.Stop("reload1");
@@ -907,6 +906,7 @@ public class shoot : MonoBehaviour
             audioManager.Stop("laser-player");
             audioManager.Stop("overheated1");
             bReloadAudio = false;
+            bLoopedAudioPlaying = false;
             return;
         }
         else

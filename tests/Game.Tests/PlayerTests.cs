@@ -59,10 +59,7 @@ namespace GameTests
             AimAt(targetX, 1);
         }
 
-        /// <summary>
-        /// playercontroller starts as if just pushed (its push timers at 0), which damps its own
-        /// moves for the first 0.5 s; the tests start after that.
-        /// </summary>
+        /// <summary>Half a second for the new scene to settle before the test acts.</summary>
         static void Settle() => Host.Seconds(0.55f);
 
         static void AimAt(float x, float y) => Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
@@ -286,11 +283,13 @@ namespace GameTests
             int charge = int.Parse(Text("currentAmmo"));
             Assert.InRange(charge, 6, 8);
             Assert.True(Host.Named("chargingGlow").GetComponent<SpriteRenderer>().color.a > 0.2f);
+            Assert.True(Sound("laser-charge-player").isPlaying);
             Input.SetButton("Fire1", false);
             Host.Seconds(0.25f);
             Assert.InRange(int.Parse(Text("currentAmmo")), 1, charge - 1);
             Host.Seconds(0.5f);
             Assert.Equal(("0", 0), (Text("currentAmmo"), gm.shotsFired));
+            Assert.False(Sound("laser-charge-player").isPlaying);
             Input.SetButton("Fire1", true);
             Host.Seconds(1.1f);
             Assert.Equal(1, gm.shotsFired);
