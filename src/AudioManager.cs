@@ -128,6 +128,7 @@ public class AudioManager : MonoBehaviour
             musicPlaying = false;
             musicIndex = UnityEngine.Random.Range(0, music.Length);
             playMusic();
+            setMusicVolume();
         }
         FadeOutIntoStop();
     }

@@ -12,10 +12,14 @@ public class bullet : MonoBehaviour
 
     private float timeCounter;
     private bool triggered;
+    private bool destroyed;
     private float audiovolume;
 
     private void destroy()
     {
+        // A bullet touching two colliders in one step explodes once.
+        if (destroyed) return;
+        destroyed = true;
         if (explosion)
             Instantiate(explosion, gameObject.transform.position, gameObject.transform.rotation);
 

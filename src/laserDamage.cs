@@ -48,7 +48,7 @@ public class laserDamage : MonoBehaviour
         {
             if (player.Count > 0)
             {
-                for (int i = 0; i < player.Count; i++)
+                for (int i = player.Count - 1; i >= 0; i--)
                 {
                     if (player[i])
                     {
@@ -56,15 +56,14 @@ public class laserDamage : MonoBehaviour
                             player[i].GetComponent<playerHP>().setHP(-1 * (damage / 20), false);
                         if (player[i].GetComponent<rocketHP>())
                             player[i].GetComponent<rocketHP>().damageEnemy(damage / 20);
-                        // Removing during a forward loop skips the next entry for that tick; it is
-                        // picked up again while still in the beam.
+                        // The loop runs backwards, so removing an entry skips none.
                         player.Remove(player[i]);
                     }
                 }
             }
             if (enemy.Count > 0)
             {
-                for (int i = 0; i < enemy.Count; i++)
+                for (int i = enemy.Count - 1; i >= 0; i--)
                 {
                     if (enemy[i])
                     {

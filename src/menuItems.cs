@@ -231,9 +231,8 @@ public class menuItems : MonoBehaviour,
             {
                 if(child != transform && child.GetComponent<menuItems>().disabled == false){
                     child.GetComponent<menuItems>().setSelected(false);
-                    // Clears this entry's flag while siblings are cleared; it is set again further
-                    // down because state is true.
-                    initSelectedItem = false;
+                    // Only the chosen entry takes the focus when the menu is enabled again.
+                    child.GetComponent<menuItems>().initSelectedItem = false;
                 } 
             }
         }

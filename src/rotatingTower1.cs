@@ -131,7 +131,7 @@ public class rotatingTower1 : MonoBehaviour
             
             // Within one degree of the target the turn counts as finished and the next frame
             // starts a fresh lerp.
-            if (Mathf.Abs(Mathf.DeltaAngle(curAlpha, alpha)) < 1)
+            if (Mathf.Abs(Mathf.DeltaAngle(gun.transform.localEulerAngles.z, alpha)) < 1)
             {
                 lerpTimer = 0;
             }

@@ -244,7 +244,7 @@ public static class SaveSystem
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new SaveDataBinder(typeof(SettingsData));
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             // The as-cast yields null if the file holds a different object than expected.
             SettingsData data = formatter.Deserialize(stream) as SettingsData;
@@ -280,7 +280,7 @@ public static class SaveSystem
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new SaveDataBinder(typeof(ScoresData));
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             ScoresData data = formatter.Deserialize(stream) as ScoresData;
             stream.Close();
@@ -313,7 +313,7 @@ public static class SaveSystem
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new SaveDataBinder(typeof(LoadoutData));
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             LoadoutData data = formatter.Deserialize(stream) as LoadoutData;
             stream.Close();

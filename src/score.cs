@@ -47,8 +47,8 @@ public class score : MonoBehaviour
 
         GetComponent<TextMeshProUGUI>().text = myGameManager.score.ToString();
 
-        // Only sets the flags. The deduction itself runs every frame whether or not the game is
-        // paused, so the score keeps falling below zero.
+        // Only sets the flags. The pause they start stops the countdown too, as ingameMenu then
+        // sets the time scale to 0.
         if(myGameManager.score <= 0)
         {
             myGameManager.isGameOver = true;

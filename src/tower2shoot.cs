@@ -74,7 +74,7 @@ public class tower2shoot : MonoBehaviour
             gun.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.LerpAngle(curAngle, targetAngle, lerpTimerPercentage));
             // Resets the turn progress once the gun is within a degree of the target, so each new
             // turn starts slowly again.
-            if (Mathf.DeltaAngle (curAngle, targetAngle) < 1f)
+            if (Mathf.Abs(Mathf.DeltaAngle (curAngle, targetAngle)) < 1f)
             {
                 lerpTimer = 0f;
             }

@@ -61,7 +61,7 @@ public class tower3shoot : MonoBehaviour
             curAngle = gun.transform.localEulerAngles.z;
             lerpTimerPercentage = lerpTimer/lerpTimerMax;
             gun.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.LerpAngle(curAngle, targetAngle, lerpTimerPercentage));
-            if (Mathf.DeltaAngle (curAngle, targetAngle) < 1f)
+            if (Mathf.Abs(Mathf.DeltaAngle (curAngle, targetAngle)) < 1f)
             {
                 lerpTimer = 0f;
             }
