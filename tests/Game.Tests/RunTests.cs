@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Example;
 using TMPro;
 using UnityEngine;
@@ -402,17 +403,17 @@ namespace GameTests
         /// 5; deeper, it takes those of 5. A single path block that fits is used stretch after stretch.
         /// </summary>
         [Fact]
-        public void TheLevelTakesTheBlocksOfItsDepthUpToFive()
+        public async Task TheLevelTakesTheBlocksOfItsDepthUpToFive()
         {
-            bool built = System.Threading.Tasks.Task.Run(() => Play(() =>
+            Task build = Task.Run(() => Play(() =>
             {
                 gm.levelDepth = 9;
                 UnityEngine.Object.FindObjectsOfType<LevelManager>()[0].pathBlocks = new List<Blocks>
                 {
                     Make.Block(Make.FlatBlock("path5", 40), 40, 0, 5, 6), Make.Block(Make.FlatBlock("path6", 40), 40, 0, 6, 100),
                 };
-            })).Wait(TimeSpan.FromSeconds(20));
-            Assert.True(built);
+            }));
+            Assert.Same(build, await Task.WhenAny(build, Task.Delay(TimeSpan.FromSeconds(20))));
             Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
             Assert.True(all.Count(t => t.name == "path5(Clone)") >= 2);
             Assert.DoesNotContain(all, t => t.name == "path6(Clone)");
