@@ -16,8 +16,11 @@ namespace GameTests
         static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
         static enemyHP Health(string name) => Host.Named(name).GetComponent<enemyHP>();
 
-        /// <summary>Sets a boss script's private field, as its own random roll would, to start the action under test.</summary>
-        static void Set(object script, string field, object value) => script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, value);
+        /// <summary>Sets a boss script's private fields, as its own random roll would, to start the action under test.</summary>
+        static void Set(object script, params (string field, object value)[] fields)
+        {
+            foreach ((string field, object value) in fields) script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, value);
+        }
 
         static bool Open(string name)
         {
@@ -231,7 +234,7 @@ namespace GameTests
         {
             Enter(() => Bosses.Paladin1Block);
             paladin1 paladin = Host.Named("paladin1").GetComponent<paladin1>();
-            foreach ((string field, object value) in new (string, object)[] { ("newAction", false), ("action", 1), ("directionCount", 0), ("timer", 0f), ("bTurn", false) }) Set(paladin, field, value);
+            Set(paladin, ("newAction", false), ("action", 1), ("directionCount", 0), ("timer", 0f), ("bTurn", false));
             paladin.groundCheck.GetComponent<groundCheck>().bTurn = true;
             float facing = paladin.transform.localScale.x;
             int turns = 0;
@@ -257,7 +260,7 @@ namespace GameTests
             Enter(() => (GameObject)typeof(Bosses).GetProperty(block).GetValue(null));
             if (block == "Stars1Block") Fight(8);
             MonoBehaviour star = All<star1>().FirstOrDefault() ?? (MonoBehaviour)All<star2>().Single();
-            foreach ((string field, object value) in new (string, object)[] { ("bNewAction", false), ("action", action), ("repetitionsMax", repetitions), ("repetitionsCount", 0), ("timer", 0f), ("internAction", 0) }) Set(star, field, value);
+            Set(star, ("bNewAction", false), ("action", action), ("repetitionsMax", repetitions), ("repetitionsCount", 0), ("timer", 0f), ("internAction", 0));
             HashSet<bullet> before = All<bullet>().ToHashSet(), fired = new HashSet<bullet>();
             for (int i = 0; i < 45; i++)
             {
