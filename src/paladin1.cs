@@ -106,6 +106,7 @@ public class paladin1 : MonoBehaviour
             directionCount = 0;
             timer = 0;
             bTurn = false;
+            return;
         }
 
         // directionCount 0 flips facing once, 1 moves for 1 s, and 2 waits 1 s before finishing.

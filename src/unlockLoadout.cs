@@ -300,7 +300,7 @@ public class unlockLoadout : MonoBehaviour
                     thisSpawnedButton.transform.GetChild(1).GetChild(0).GetComponent<TextMeshProUGUI>().text = "Amount: " + globalFunctions.formatScore(findMat.ToList()[0].amount);
 
                     //Check Player Amount Is Not Less Than Required Amount
-                    if (findMat.ToList()[0].amount <= 0)
+                    if (findMat.ToList()[0].amount < costs.Count(code => code == currentMat.code))
                     {
                         bEnoughRequired = false;
                     }

@@ -227,7 +227,7 @@ namespace GameTests
 
         /// <summary>
         /// paladin1 charging from edge to edge turns once when its ledge probe reports an edge, and
-        /// not again for 0.5 s while the probe still reports it.
+        /// not again for 0.5 s while the probe still reports it; only the player's contact hurts.
         /// </summary>
         [Fact]
         public void PaladinTurnsOnceAtAnEdge()
@@ -245,16 +245,49 @@ namespace GameTests
                 facing = paladin.transform.localScale.x;
             }
             Assert.Equal(1, turns);
+
+            // With the player in the front probe, a contact with anything else (the floor, pressed
+            // into here) neither hurts nor throws.
+            paladin.frontCheck.GetComponent<frontCheck>().bPlayer = true;
+            paladin.transform.position += Vector3.down * 0.2f;
+            float hp = HP;
+            Host.Frames(1);
+            Assert.Equal(hp, HP);
+        }
+
+        /// <summary>
+        /// paladin1 repositioning to an edge ends the move there, and the next action starts
+        /// afresh: a charge at the player then runs instead of standing still.
+        /// </summary>
+        [Fact]
+        public void PaladinsRepositionEndsAtAnEdgeAndTheNextActionStartsAfresh()
+        {
+            Enter(() => Bosses.Paladin1Block);
+            paladin1 paladin = Host.Named("paladin1").GetComponent<paladin1>();
+            groundCheck edge = paladin.groundCheck.GetComponent<groundCheck>();
+            Set(paladin, ("newAction", false), ("action", 2), ("directionCount", 0), ("timer", 0f), ("bTurn", false));
+            Host.Frames(2);
+            edge.bTurn = true;
+            Host.Frames(1);
+            edge.bTurn = false;
+            Set(paladin, ("newAction", false), ("action", 5));
+            float x = paladin.transform.position.x;
+            Fight(0.9f);
+            Assert.True(Mathf.Abs(paladin.transform.position.x - x) > 1);
         }
 
         /// <summary>
         /// star1 and stars1's star2 repeat a bullet pattern as often as rolled (set here): every
-        /// direction 3 times, 4 shots 0.75 s apart; the cycle twice, 4 shots over 0.6 s, again 1.5 s later.
+        /// direction 3 times, 4 shots 0.75 s apart; the cycle twice, 4 shots over 0.6 s, again 1.5 s
+        /// later; a diagonal pair 3 times, 0.5 s apart.
         /// </summary>
         [Theory]
         [InlineData("Star1Block", 0, 3, 12)]
         [InlineData("Star1Block", 2, 2, 8)]
         [InlineData("Stars1Block", 0, 3, 12)]
+        [InlineData("Stars1Block", 2, 2, 8)]
+        [InlineData("Star1Block", 6, 3, 6)]
+        [InlineData("Stars1Block", 6, 3, 6)]
         public void StarsRepeatTheirBulletPatternAsOftenAsRolled(string block, int action, int repetitions, int shots)
         {
             Enter(() => (GameObject)typeof(Bosses).GetProperty(block).GetValue(null));
@@ -262,7 +295,8 @@ namespace GameTests
             MonoBehaviour star = All<star1>().FirstOrDefault() ?? (MonoBehaviour)All<star2>().Single();
             Set(star, ("bNewAction", false), ("action", action), ("repetitionsMax", repetitions), ("repetitionsCount", 0), ("timer", 0f), ("internAction", 0));
             HashSet<bullet> before = All<bullet>().ToHashSet(), fired = new HashSet<bullet>();
-            for (int i = 0; i < 45; i++)
+            FieldInfo over = star.GetType().GetField("bNewAction", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 80 && !(bool)over.GetValue(star); i++)
             {
                 Host.Frames(1, 0.05f);
                 fired.UnionWith(All<bullet>().Where(b => !before.Contains(b)));
@@ -321,6 +355,13 @@ namespace GameTests
             Assert.Empty(All<capsule1>());
             Fight(1);
             Assert.NotEmpty(All<capsule1>());
+            // The player in a side probe while a pod lands (on ground put under it here): only the
+            // player's own contact hurts, and nothing throws.
+            foreach (capsule1 pod in All<capsule1>())
+            {
+                pod.leftCheck.GetComponent<fallCheck>().bPlayer = true;
+                Make.Ground(null, pod.transform.position.x - 1, pod.transform.position.y, 2, 1);
+            }
             Fight(4);
             Assert.Empty(All<capsule1>());
             Assert.NotEmpty(All<inspector1>());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Example;
@@ -121,6 +122,11 @@ namespace GameTests
             rows = Rows("UnlockListContent");
             Assert.True(rows[2].GetComponent<menuItems>().disabled && rows[3].GetComponent<menuItems>().selected);
             Assert.Equal(new[] { "Scrap", "Amount: 0", "Price: 50", "Battery", "Amount: 0", "Price: 300" }, Rows("UnlockMats").SelectMany(Mat));
+            Assert.True(Host.Named("UnlockText") && !Host.Named("UnlockItem"));
+            // A cost listing circuit twice needs two: the one circuit owned is not enough.
+            weaponManager.instance.weapons[3].costs = new List<string> { "circuit", "circuit" };
+            Click("UnlockBack");
+            Click("UnlockWeapon");
             Assert.True(Host.Named("UnlockText") && !Host.Named("UnlockItem"));
             // The last scrap is spent: gloves costing one scrap are out of reach.
             Click("UnlockBack");
