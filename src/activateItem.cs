@@ -15,7 +15,7 @@ public class activateItem : MonoBehaviour
     private float timer = 0;
     private bool countingDown = false;
     private bool bNote = false;
-    private float value = 0;
+    private float speedBoost = 0;
     private bool bNeedToReset = false;
     private bool bItemAxisPressed = false;
 
@@ -38,7 +38,7 @@ public class activateItem : MonoBehaviour
                     stats.instance.setStat("gloating", -0.01f);
                     break;
                 default:
-                    stats.instance.setStat("movementSpeed", -1 * value);
+                    stats.instance.setStat("movementSpeed", -1 * speedBoost);
                     break;
             }
         }
@@ -219,7 +219,7 @@ public class activateItem : MonoBehaviour
         {
             // The boost is fixed when the button is pressed, at 40% of the current speed, so the
             // same amount can be taken away later.
-            value = stats.instance.getStat("movementSpeed") * 0.40f;
+            speedBoost = stats.instance.getStat("movementSpeed") * 0.40f;
         }
         if(getItemButtonAxisUp())
         {
@@ -239,7 +239,7 @@ public class activateItem : MonoBehaviour
             // change.
             if (bNote != countingDown)
             {
-                stats.instance.setStat("movementSpeed", value);
+                stats.instance.setStat("movementSpeed", speedBoost);
                 bNeedToReset = true;
             }
 
@@ -252,7 +252,7 @@ public class activateItem : MonoBehaviour
 
             if (bNote != countingDown)
             {
-                stats.instance.setStat("movementSpeed", -1 * value);
+                stats.instance.setStat("movementSpeed", -1 * speedBoost);
                 bNeedToReset = false;
             }
 

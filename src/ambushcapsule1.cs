@@ -45,8 +45,8 @@ public class ambushcapsule1 : MonoBehaviour
 
         if(timer >= timeMax && !bSpawned)
         {
-            GameObject i = Instantiate(capsule, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 25, gameObject.transform.position.z), gameObject.transform.rotation);
-            i.GetComponent<capsule1>().enemyCollision = true;
+            GameObject capsuleSpawn = Instantiate(capsule, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 25, gameObject.transform.position.z), gameObject.transform.rotation);
+            capsuleSpawn.GetComponent<capsule1>().enemyCollision = true;
             bSpawned = true;
 
             Destroy(gameObject);

@@ -44,7 +44,7 @@ public class battleship1 : MonoBehaviour
     /// </summary>
     List<float> prevPosX = new List<float>();
     float posTimer;
-    float fylingTimer;
+    float flyingTimer;
     float landingTimer;
     float startingTimer;
 
@@ -164,9 +164,9 @@ public class battleship1 : MonoBehaviour
                         // vertical speed up to speedY over the first second of the state. The 0.1
                         // band stops jitter.
                         if (hitInfoY.distance < 12.0f) {
-                            shipPos.y = Mathf.Lerp(0.0f, 1.0f * speedY, fylingTimer / 1f);
+                            shipPos.y = Mathf.Lerp(0.0f, 1.0f * speedY, flyingTimer / 1f);
                         } else if (hitInfoY.distance > 12.1f) {
-                            shipPos.y = Mathf.Lerp(0.0f, -1.0f * speedY, fylingTimer / 1f);
+                            shipPos.y = Mathf.Lerp(0.0f, -1.0f * speedY, flyingTimer / 1f);
                         } else {
                             shipPos.y = 0.0f;
                         }
@@ -178,7 +178,7 @@ public class battleship1 : MonoBehaviour
                         landingTimer = 0.0f;
                     }
 
-                    fylingTimer += Time.deltaTime;
+                    flyingTimer += Time.deltaTime;
                     break;
                 case "landing":
                     // Slides the horizontal speed from the last sample to 0 over 1 s.
@@ -225,7 +225,7 @@ public class battleship1 : MonoBehaviour
 
                     if (startingTimer > 3.0f) {
                         bossState = "flying";
-                        fylingTimer = 0.0f;
+                        flyingTimer = 0.0f;
                     }
                     
                     startingTimer += Time.deltaTime;

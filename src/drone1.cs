@@ -95,25 +95,25 @@ public class drone1 : MonoBehaviour
             float diffY = spawnPoint.y - playerPoint.y;
             // Atan of the X/Y ratio gives an angle from the vertical in radians. The branches
             // below map it onto the gun's Z rotation for each quadrant.
-            float degThingy = Mathf.Atan(diffX / diffY);
+            float targetAngle = Mathf.Atan(diffX / diffY);
 
-            degThingy *= (180 / Mathf.PI);
+            targetAngle *= (180 / Mathf.PI);
             // Points below the player (diffY < 0) get 180 minus the angle; the rest are negated.
             // For example, diffX = 1 and diffY = 1 gives 45°, which becomes -45.
             if (diffX < 0 && diffY < 0)
             {
-                degThingy = 180 - degThingy;
+                targetAngle = 180 - targetAngle;
             } else if (diffX < 0 && diffY > 0)
             {
-                degThingy = -1 * degThingy;
+                targetAngle = -1 * targetAngle;
             }
             else if (diffX > 0 && diffY < 0)
             {
-                degThingy = 180 - degThingy;
+                targetAngle = 180 - targetAngle;
             }
             else
             {
-                degThingy = -1 * degThingy;
+                targetAngle = -1 * targetAngle;
             }
             
             // Effects: rotate gun directed towards player
@@ -121,11 +121,11 @@ public class drone1 : MonoBehaviour
             // The fraction grows with lerpTimer, so the gun turns a growing share of the remaining
             // gap each frame.
             lerpTimerPercentage = lerpTimer / lerpTimerMax;
-            gun.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.LerpAngle(startAngle, degThingy, lerpTimerPercentage));
+            gun.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.LerpAngle(startAngle, targetAngle, lerpTimerPercentage));
 
             // Restarts the turn easing once the gun is within 1° of the target or past it in the
             // negative direction.
-            if (Mathf.DeltaAngle(startAngle, degThingy) < 1)
+            if (Mathf.DeltaAngle(startAngle, targetAngle) < 1)
             {
                 lerpTimer = 0;
             }

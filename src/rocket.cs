@@ -281,20 +281,20 @@ public class rocket : MonoBehaviour
         if(gravity > 0)
         {
             move.y -= gravity * (gravityCounter / 3f);
-            float lerpRotationZerp = -90;
+            float lerpRotationMax = -90;
             if(gravity < 20)
             {
                 // Below gravity 20 the nose-down tilt scales down, e.g. gravity 10 tilts at most
                 // 45 degrees.
-                lerpRotationZerp *= gravity / 20; //rotation is smaller for low gravity rockets
+                lerpRotationMax *= gravity / 20; //rotation is smaller for low gravity rockets
             }
             if(move.x < 0)
             {
-                transform.rotation = Quaternion.Euler(0, 0, Mathf.LerpAngle(shootingRotation, shootingRotation - lerpRotationZerp, gravityCounter / 3f));
+                transform.rotation = Quaternion.Euler(0, 0, Mathf.LerpAngle(shootingRotation, shootingRotation - lerpRotationMax, gravityCounter / 3f));
             }
             else
             {
-                transform.rotation = Quaternion.Euler(0, 0, Mathf.LerpAngle(shootingRotation, shootingRotation + lerpRotationZerp, gravityCounter / 3f));
+                transform.rotation = Quaternion.Euler(0, 0, Mathf.LerpAngle(shootingRotation, shootingRotation + lerpRotationMax, gravityCounter / 3f));
             }
             
         }

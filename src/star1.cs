@@ -243,7 +243,7 @@ public class star1 : MonoBehaviour
     //rotation variables
     float timerRotation = 0f;
     int rotationAction; //randomize
-    float rotationDuration;
+    float rotationDurationRnd;
     int rotationDirection;
     float curRotationSpeed;
     //Rotation
@@ -525,22 +525,22 @@ public class star1 : MonoBehaviour
             rotationAction = Random.Range(0, 4);
             // Random fraction scaling each pattern's duration, e.g. 0.5 gives a slow rotation of
             // 12.5 s.
-            rotationDuration = Random.Range(0f, 1f);
+            rotationDurationRnd = Random.Range(0f, 1f);
             rotationDirection = Random.Range(0, 2);
         }
 
         switch(rotationAction) {
             // 0 pause 1s - 3s
             case 0:
-                rotatePause(1f + 2f * rotationDuration);
+                rotatePause(1f + 2f * rotationDurationRnd);
                 break;
             // 1 rotation slow 5s - 20s
             case 1:
-                rotateSlow(5f + 15f * rotationDuration);
+                rotateSlow(5f + 15f * rotationDurationRnd);
                 break;
             // 2 rotatation fast 5s - 15s
             case 2:
-                rotateFast(5f + 10f * rotationDuration);
+                rotateFast(5f + 10f * rotationDurationRnd);
                 break;
             // 3 rotation switch 10s
             case 3:

@@ -27,7 +27,7 @@ public class star2 : MonoBehaviour
     float timerRotation;
     bool bNewRotation = true;
     int rotationAction;
-    float rotationDuration;
+    float rotationDurationRnd;
     int rotationDirection;
     float curRotationSpeed;
     float rotationSpeed = 0.5f;
@@ -487,20 +487,20 @@ public class star2 : MonoBehaviour
             rotationAction = Random.Range(0, 4);
             // Scales the random duration ranges below, for example 0.5 gives a 12.5 second slow
             // turn.
-            rotationDuration = Random.Range(0f, 1f);
+            rotationDurationRnd = Random.Range(0f, 1f);
             rotationDirection = Random.Range(0, 2);
         }
 
         switch (rotationAction)
         {
             case 0:
-                rotatePause(1f + 2f*rotationDuration);
+                rotatePause(1f + 2f*rotationDurationRnd);
                 break;
             case 1:
-                rotateSlow(5f + 15f*rotationDuration);
+                rotateSlow(5f + 15f*rotationDurationRnd);
                 break;
             case 2:
-                rotateFast(5f + 10f*rotationDuration);
+                rotateFast(5f + 10f*rotationDurationRnd);
                 break;
             case 3:
                 rotateSwitch();
