@@ -8,7 +8,7 @@ public class collectible : MonoBehaviour
     private Transform img;
 
     private Vector3 move = new Vector3(0, 0, 0);
-    private Vector3 directionDown = new Vector3(0, -1*1f, 0);
+    private Vector3 directionDown = new Vector3(0, -1f, 0);
     private float timerMax = 0.6f;
     private float imgMoveMax = 0.15f;
     private Vector3 imgMove = new Vector3(0, 0, 0);

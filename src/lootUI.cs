@@ -120,15 +120,15 @@ public class lootUI : MonoBehaviour
                 {
                     // Fire rate is shown divided by the player's fireRate stat and ammo multiplied
                     // by the ammo stat, so the card shows the values after the current bonuses.
-                    btn.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "Damage: " + ((weapon.damage + stats.instance.getStat("pyroDmg")) * stats.instance.getStat("pyroDmgBoost")).ToString("F0") + " | Fire rate: " + (weapon.fireRate / stats.instance.getStat("fireRate")).ToString("F2") + "/s" + " | Shot amount: " + weapon.shotAmount + " | Ammo : " + ((float)weapon.maxAmmo * stats.instance.getStat("ammo")).ToString("F0");
+                    btn.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "Damage: " + ((weapon.damage + stats.instance.getStat("pyroDmg")) * stats.instance.getStat("pyroDmgBoost")).ToString("F0") + " | Fire rate: " + (weapon.fireRate / stats.instance.getStat("fireRate")).ToString("F2") + "/s" + " | Shot amount: " + weapon.shotAmount + " | Ammo : " + (weapon.maxAmmo * stats.instance.getStat("ammo")).ToString("F0");
                 }
                 else if (weapon.damageType == "laser")
                 {
-                    btn.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "Damage: " + ((weapon.damage + stats.instance.getStat("laserDmg")) * stats.instance.getStat("laserDmgBoost")).ToString("F0") + " | Fire rate: " + (weapon.fireRate / stats.instance.getStat("fireRate")).ToString("F2") + "/s" + " | Shot amount: " + weapon.shotAmount + " | Ammo : " + ((float)weapon.maxAmmo * stats.instance.getStat("ammo")).ToString("F0");
+                    btn.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "Damage: " + ((weapon.damage + stats.instance.getStat("laserDmg")) * stats.instance.getStat("laserDmgBoost")).ToString("F0") + " | Fire rate: " + (weapon.fireRate / stats.instance.getStat("fireRate")).ToString("F2") + "/s" + " | Shot amount: " + weapon.shotAmount + " | Ammo : " + (weapon.maxAmmo * stats.instance.getStat("ammo")).ToString("F0");
                 }
                 else
                 {
-                    btn.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "Damage: " + ((weapon.damage + stats.instance.getStat("bulletDmg")) * stats.instance.getStat("bulletDmgBoost")).ToString("F0") + " | Fire rate: " + (weapon.fireRate / stats.instance.getStat("fireRate")).ToString("F2") + "/s" + " | Shot amount: " + weapon.shotAmount + " | Ammo : " + ((float)weapon.maxAmmo * stats.instance.getStat("ammo")).ToString("F0");
+                    btn.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "Damage: " + ((weapon.damage + stats.instance.getStat("bulletDmg")) * stats.instance.getStat("bulletDmgBoost")).ToString("F0") + " | Fire rate: " + (weapon.fireRate / stats.instance.getStat("fireRate")).ToString("F2") + "/s" + " | Shot amount: " + weapon.shotAmount + " | Ammo : " + (weapon.maxAmmo * stats.instance.getStat("ammo")).ToString("F0");
                 }
             }
 

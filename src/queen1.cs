@@ -263,7 +263,6 @@ public class queen1 : MonoBehaviour
         Vector3 target;
         float rotation;
 
-        Vector3 curPos;
         float rotX;
         float rotY;
 
@@ -271,9 +270,7 @@ public class queen1 : MonoBehaviour
 
         for (int i = 0; i < 2; i++)
         {
-            curPos = firePoints[i].transform.position;
-
-            origin = curPos;
+            origin = firePoints[i].transform.position;
 
             rotX = origin.x - target.x;
             rotY = origin.y - target.y;

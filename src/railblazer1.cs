@@ -230,7 +230,6 @@ public class railblazer1 : MonoBehaviour
         Vector3 target;
         float rotation;
 
-        Vector3 curPos;
         float rotX;
         float rotY;
 
@@ -250,9 +249,7 @@ public class railblazer1 : MonoBehaviour
             }
         }
 
-        curPos = firePoint.transform.position;
-
-        origin = curPos;
+        origin = firePoint.transform.position;
         target = myGameManager.playerPos;
 
         rotX = origin.x - target.x;

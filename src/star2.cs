@@ -120,9 +120,7 @@ public class star2 : MonoBehaviour
         else if (timer > 0f && internAction == 0)
         {
             internAction += 1;
-            float rnd;
-            rnd = Random.Range(0f, 1f);
-            if (rnd > 0.5f)
+            if (Random.Range(0f, 1f) > 0.5f)
             {
                 direction = "right";
             }
@@ -162,9 +160,7 @@ public class star2 : MonoBehaviour
         else if (internAction == 0)
         {
             internAction += 1;
-            int rnd;
-            rnd = Random.Range(0, 2);
-            if (rnd > 0)
+            if (Random.Range(0, 2) > 0)
             {
                 for (int i = 0; i < 2; i++)
                 {
@@ -226,9 +222,7 @@ public class star2 : MonoBehaviour
         if (timer > 0f && internAction == 0)
         {
             internAction += 1;
-            int rnd;
-            rnd = Random.Range(0, 2);
-            if (rnd > 0)
+            if (Random.Range(0, 2) > 0)
             {
                 for (int i = 0; i < 2; i++)
                 {

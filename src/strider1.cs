@@ -51,10 +51,8 @@ public class strider1 : MonoBehaviour
         timeCounter = startShooting;
         fireRateRnd = fireRate + Random.Range(0f, 1f);
 
-        float val;
         // Integer Range gives 0 or 1, so the starting direction is random with even odds.
-        val = Random.Range(0, 2);
-        if (val > 0)
+        if (Random.Range(0, 2) > 0)
         {
             direction *= -1f;
         }
