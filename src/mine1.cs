@@ -24,7 +24,8 @@ public class mine1 : MonoBehaviour
     private bool bDestroyed;
     private void fall()
     {
-        // An enemy inside playerTrigger takes 100 damage while the mine is falling.
+        // While the mine falls, an enemy inside playerTrigger makes the mine itself (enemy) take
+        // 100 damage.
         if (playerTrigger.GetComponent<colliderCheck>().bEnemy == true) //enemy gets killed instantly
         {
             enemy.GetComponent<enemyHP>().damageEnemy(100);

@@ -73,8 +73,7 @@ public class rotatingTower1 : MonoBehaviour
             // Tower rotation is added so the angle can be set on the gun's local rotation.
             alpha += gameObject.transform.rotation.eulerAngles.z;
 
-            // Mirrors the angle into the quadrant Atan cannot report; the exact float check for
-            // fire below relies on timeCounter being set to fireRate.
+            // Mirrors the angle into the quadrant Atan cannot report.
             if (x < 0 && y < 0) {
                 alpha = -90 - alpha;
             } else if (x < 0 && y > 0)
